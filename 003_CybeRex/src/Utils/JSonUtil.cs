@@ -1,0 +1,6 @@
+namespace CybeRex.Utils
+{
+    class JSonUtil
+    {
+    }
+}
