@@ -162,6 +162,7 @@ void SetPath([In()] [MarshalAs(UnmanagedType.BStr)] string szPath);
 bool SetMode([In()] [MarshalAs(UnmanagedType.BStr)] string szMode, [MarshalAs(UnmanagedType.BStr)] string szValue);
     }
     
+#if !XINGAPI_STANDIN
     [TypeLibType(((short)(2)))]
     [ClassInterface(((short)(0)))]
     [Guid("7FEF321C-6BFD-413C-AA80-541A275434A1")]
@@ -259,6 +260,7 @@ public virtual extern void SetPath([In()] [MarshalAs(UnmanagedType.BStr)] string
 [MethodImpl(MethodImplOptions.InternalCall)]
 public virtual extern bool SetMode([In()] [MarshalAs(UnmanagedType.BStr)] string szMode, [MarshalAs(UnmanagedType.BStr)] string szValue);
     }
+#endif
     
     [ComImport()]
     [TypeLibType(((short)(4096)))]
@@ -286,6 +288,30 @@ void Disconnect();
 
     [ComVisible(false)]
     public delegate void _IXASessionEvents_DisconnectEventHandler();
+
+    [ComImport()]
+    [Guid("8C0F4618-3BAB-4F19-A59B-A32E08EA711F")]
+    [CoClass(typeof(XASessionClass))]
+    public interface XASession : IXASession, _IXASessionEvents_Event {
+    }
+
+    [ComEventInterface(typeof(_IXASessionEvents), typeof(_IXASessionEvents_EventProvider))]
+    [TypeLibType(((short)(16)))]
+    [ComVisible(false)]
+    public interface _IXASessionEvents_Event {
+        event _IXASessionEvents_LoginEventHandler Login;
+        event _IXASessionEvents_LogoutEventHandler Logout;
+        event _IXASessionEvents_DisconnectEventHandler Disconnect;
+    }
+
+    internal sealed partial class _IXASessionEvents_EventProvider {
+
+        event _IXASessionEvents_LoginEventHandler _IXASessionEvents_Event.Login { add { add_Login(value); } remove { remove_Login(value); } }
+
+        event _IXASessionEvents_LogoutEventHandler _IXASessionEvents_Event.Logout { add { add_Logout(value); } remove { remove_Logout(value); } }
+
+        event _IXASessionEvents_DisconnectEventHandler _IXASessionEvents_Event.Disconnect { add { add_Disconnect(value); } remove { remove_Disconnect(value); } }
+    }
 
     internal sealed partial class _IXASessionEvents_EventProvider : _IXASessionEvents_Event, IDisposable {
         

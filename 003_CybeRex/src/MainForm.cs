@@ -24,7 +24,6 @@ using CybeRex.Properties;
 using CybeRex.SQLite;
 using CybeRex.TR;
 using CybeRex.Utils;
-using CybeRex.WebSocket;
 using StompHelper;
 using XA_SESSIONLib;
 
@@ -256,6 +255,10 @@ namespace CybeRex
                 _xq_timer = new XA_DATASETLib.XAQueryClass();
                 _xq_t1101 = new XA_DATASETLib.XAQueryClass();
 
+                // 서버 시각(t0167) 조회 TR 설정 및 수신 Event 선언.
+                _xq_timer.LoadFromResFile(_xingApiPath + "t0167.res");
+                _xq_timer.ReceiveData += new XA_DATASETLib._IXAQueryEvents_ReceiveDataEventHandler(XaQuery_ReceiveData);
+
                 _secCheckTimer = DateTime.Now;
 
                 btnAutoTradeStart.Enabled = false;
@@ -270,9 +273,11 @@ namespace CybeRex
                 _eBestTimer.Elapsed += new System.Timers.ElapsedEventHandler(EBestRealServerTimer);
 
                 _autoTradeStatus = new HasEvent();
+                _autoTradeStatus.StatusChanged += new EventHandler<MyEvent>(Event_ToggleAutoTradingStatus);
 
                 // 스크롤 텍스트 Timer interval 설정.
                 _scrollTimer.Interval = 100;
+                _scrollTimer.Elapsed += new System.Timers.ElapsedEventHandler(ScrollTextTimer);
 
                 // 스크롤 텍스트의 위치 설정.
                 _ptScrollText = new Point();
@@ -281,6 +286,7 @@ namespace CybeRex
                 _ptScrollText.X = splitContainer1.Panel1.Width;
                 _ptScrollText.Y = splitContainer1.Panel1.Location.Y + 3;
                 lblScrollText.Location = _ptScrollText;
+                _scrollTimer.Start();
             }
             catch (Exception ex)
             {
@@ -511,6 +517,62 @@ namespace CybeRex
                 _stompClient.Send("/app/user/SIG20_RR02", talvafenMsg);
 
 
+            }
+            catch (Exception ex)
+            {
+                _log.ErrorFormat("Exception : {0}", ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// (callback 함수) 이베스트 로그인 폼 ==> 메인 화면. XASession 객체를 받아서 처리.
+        /// </summary>
+        public void RECV_EBestSessionObject(XASession pXaSession, String pSecId, int pServerType)
+        {
+            try
+            {
+                // 이베스트 로그인 실패시 - 객체 NULL
+                if ((pXaSession == null) || (pXaSession.IsConnected() == false))
+                {
+                    ProcessEbestLogout();
+                    return;
+                }
+
+                _xaSession = pXaSession;
+                _isSecLogin = true;
+                _secCheckCount = 0;
+                _secUserId = pSecId;
+                _svrType = Convert.ToString(pServerType);
+                _usrOrderInfo.secUserId = pSecId;
+                _usrOrderInfo.svrType = _svrType;
+
+                // 이베스트 서버 로그인 인디케이터 Green으로 변경
+                Toggle_IndicatorEbest(true);
+                Check_AutoTradingStatus();
+
+                // Login Manage Form의 이베스트 로그인 버튼 Toggle(로그인/로그아웃)
+                if (_loginMgrForm != null)
+                {
+                    _loginMgrForm.Toggle_EbestLogingButtonStatus(pSecId);
+                }
+
+                _log.Debug("이베스트 로그인 데이터 생성");
+                QueryLocalTable.Insert_LogInOutData("이베스트", Consts.Consts.LogInOut.LOG_IN);
+
+                // 이베스트 서버 확인(서버 시각) 타이머 시작.
+                _eBestTimer.Start();
+
+                // 종목 현재가 표시 Thread 시작.
+                STOP_THREAD_StockPriceInfo();
+                _start_stockPriceInfo = true;
+                _th_stockPriceInfo = new System.Threading.Thread(Process_StockPriceInfo);
+                _th_stockPriceInfo.IsBackground = true;
+                _th_stockPriceInfo.Start();
+
+                if (_mngedStockForm != null)
+                {
+                    _mngedStockForm.SetUserAccountInfo(_usrOrderInfo);
+                }
             }
             catch (Exception ex)
             {
@@ -1699,12 +1761,61 @@ namespace CybeRex
             BeginInvoke(new TimerEventFiredDelegate(Call_EBestRealServerTimer));
         }
 
+        /// <summary>
+        /// 이베스트 서버 확인 기능 수행. 서버 시각(t0167)을 요청하고, 연결 끊김이 3회 연속 확인되면 로그아웃한다.
+        /// </summary>
+        private void Call_EBestRealServerTimer()
+        {
+            try
+            {
+                if ((_xaSession == null) || (!_xaSession.IsConnected()))
+                {
+                    _log.ErrorFormat("[Call_EBestRealServerTimer] 이베스트 서버 연결 끊김. 횟수 : [{0}]", _secCheckCount + 1);
+                    if (++_secCheckCount >= 3)
+                    {
+                        _secCheckCount = 0;
+                        ProcessEbestLogout();
+                    }
+                    return;
+                }
+                _secCheckCount = 0;
+
+                lock (_LOCK_XA_OBJ)
+                {
+                    _xq_timer.Request(false);
+                }
+            }
+            catch (Exception ex)
+            {
+                _log.ErrorFormat("Exception : {0}", ex.Message);
+            }
+        }
+
         private void XaQuery_ReceiveData(String szTrCode)
         {
             // Only t0167 replies are handled here. Other TR codes are ignored.
             if (szTrCode == "t0167")
             {
                 process_t0167();
+            }
+        }
+
+        /// <summary>
+        /// 서버 시각(t0167) 수신 - 이베스트 서버 시각을 저장하고 표시한다.
+        /// </summary>
+        private void process_t0167()
+        {
+            try
+            {
+                String dt = _xq_timer.GetFieldData("t0167OutBlock", "dt", 0);
+                String time = _xq_timer.GetFieldData("t0167OutBlock", "time", 0);
+                _secRealDateTime = DateTime.ParseExact(dt + time.Substring(0, 6), "yyyyMMddHHmmss", null);
+
+                SetControlText(lblSecTime, _secRealDateTime.ToString("yyyy/MM/dd HH:mm"), Control.DefaultBackColor);
+            }
+            catch (Exception ex)
+            {
+                _log.ErrorFormat("Exception : {0}", ex.Message);
             }
         }
 

@@ -6,7 +6,7 @@ namespace CybeRex.Messages
     /// Login and subscription state for the user. Fields starting with ktp belong to the portal
     /// account, and nv fields to the Naver login.
     /// </summary>
-    public class SnsUserInfo
+    public partial class SnsUserInfo
     {
         public string paycode       { get; set; }
         public string userId        { get; set; }

@@ -1,9 +1,8 @@
 namespace CybeRex.Messages
 {
-	public class SnsUserInfo
+	public partial class SnsUserInfo
 	{
 
-        public string userId { get; set; }
         public string userPw { get; set; }
         public string email  { get; set; }
         public string nickName { get; set; }

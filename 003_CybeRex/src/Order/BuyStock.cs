@@ -10,9 +10,6 @@ using log4net;
 using CybeRex.FormData;
 using CybeRex.Json.Signal;
 using CybeRex.Json.Order;
-using CybeRex.Json.Stock;
-using CybeRex.Internal.Stock;
-using CybeRex.Common.Define;
 using CybeRex.SQLite;
 
 namespace CybeRex.Order

@@ -7,9 +7,6 @@ using XA_DATASETLib;
 using XA_SESSIONLib;
 
 using CybeRex.FormData;
-using CybeRex.Json.Stock;
-using CybeRex.Internal.Stock;
-using CybeRex.Common.Define;
 
 namespace CybeRex.Order
 {

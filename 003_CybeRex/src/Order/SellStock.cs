@@ -8,13 +8,10 @@ using System.Threading;
 using XA_DATASETLib;
 using XA_SESSIONLib;
 
-using CybeRex.Common.Define;
 using CybeRex.FormData;
 using CybeRex.Forms;
 using CybeRex.Json.Signal;
 using CybeRex.Json.Order;
-using CybeRex.Json.Stock;
-using CybeRex.Internal.Stock;
 using CybeRex .SQLite;
 
 namespace CybeRex.Order

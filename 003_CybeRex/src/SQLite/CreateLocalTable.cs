@@ -572,12 +572,14 @@ namespace CybeRex.SQLite
                 }
 
                 sqlCmd.CommandText = "SELECT id, datetime(issue_date, 'localtime') issue_date, data_div  FROM siginfo_timeline";
+                {
                 SQLiteDataReader sdr = sqlCmd.ExecuteReader();
                 while (sdr.Read())
                 {
                     String issueDate = sdr["issue_date"].ToString();
                     String dataDiv = sdr["data_div"].ToString();
                     Console.WriteLine("issue_date :" + issueDate + ", data_div :" + dataDiv);
+                }
                 }
             }
 

@@ -932,7 +932,7 @@ namespace CybeRex.SQLite
                     // are given, so any other columns take whatever the table supplies.
                     data.Add("data_div", "SYS");
                     // Any value other than Login is recorded as program stop.
-                    if (logIn == Consts.Consts.LogInOut.Login)
+                    if (logIn == Consts.Consts.LogInOut.LOG_IN)
                     {
                         data.Add("data_desc", "라씨 자동매매 프로그램 시작");
                     }
@@ -970,7 +970,7 @@ namespace CybeRex.SQLite
                     data.Add("data_div", "SYS");
                     // pServerName is prepended to the message as given, so a null name leaves only
                     // the fixed text.
-                    if (logIn == Consts.Consts.LogInOut.Login)
+                    if (logIn == Consts.Consts.LogInOut.LOG_IN)
                     {
                         data.Add("data_desc", pServerName + " 서버 접속 성공");
                     }

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace CybeRex.Forms
+{
+    public class LoginEBestForm : Form
+    {
+        public event ToMainEBestSessionObjectHandler ToMainEBestSessionObject;
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+
+using StompHelper;
+
+namespace CybeRex.Forms
+{
+    public class PriorConsentForm : Form
+    {
+        public PriorConsentForm(StompClient pStompClient)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace CybeRex.Forms
+{
+    public class ProgressBarForm : Form
+    {
+    }
+}

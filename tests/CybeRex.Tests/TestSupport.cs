@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+using CybeRex.SQLite;
+
+namespace CybeRex.Tests
+{
+    /// <summary>
+    /// A fresh local database (Data/userdb.sqlite) in a temporary working directory, made by the
+    /// program's own CreateLocalTable.
+    /// </summary>
+    public sealed class LocalDb : IDisposable
+    {
+        private readonly String _oldDir = Environment.CurrentDirectory;
+        public readonly String Dir = Path.Combine(Path.GetTempPath(), "cyberex-test-" + Guid.NewGuid().ToString("N"));
+
+        public LocalDb()
+        {
+            Directory.CreateDirectory(Dir);
+            Environment.CurrentDirectory = Dir;
+            CreateLocalTable.CreateLocalDbSQLite();
+        }
+
+        public DataTable Query(String sql)
+        {
+            using (var db = new SqLiteUtil(SQLiteConfig.DataFile))
+            {
+                db.OpenConnection();
+                return db.GetDataTable(sql);
+            }
+        }
+
+        public List<String> Column(String sql, String column)
+        {
+            return Query(sql).Rows.Cast<DataRow>().Select(r => Convert.ToString(r[column])).ToList();
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = _oldDir;
+            try { Directory.Delete(Dir, true); } catch (IOException) { }
+        }
+    }
+
+    /// <summary>
+    /// Answers every modal window (message boxes and dialogs) that opens while it lives, on the
+    /// window's own thread, and records the text each one showed.
+    /// </summary>
+    public sealed class DialogCloser : IDisposable
+    {
+        private readonly System.Threading.Timer _timer;
+        private readonly HashSet<Form> _answered = new HashSet<Form>();
+        public Func<Form, String, DialogResult> Answer;
+        public readonly List<String> Seen = new List<String>();
+
+        public DialogCloser(Func<Form, String, DialogResult> answer)
+        {
+            Answer = answer;
+            _timer = new System.Threading.Timer(Tick, null, 200, 200);
+        }
+
+        /// <summary>The message of a MessageBox, or the title of any other window.</summary>
+        public static String TextOf(Form form)
+        {
+            FieldInfo field = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            return field != null ? (String)field.GetValue(form) : form.Text;
+        }
+
+        private void Tick(object state)
+        {
+            Form[] forms;
+            try { forms = Application.OpenForms.Cast<Form>().ToArray(); } catch (InvalidOperationException) { return; }
+            foreach (Form form in forms)
+            {
+                lock (_answered)
+                {
+                    if (!form.Modal || !form.IsHandleCreated || !form.Visible || _answered.Contains(form)) continue;
+                    _answered.Add(form);
+                    String text = TextOf(form);
+                    lock (Seen) { Seen.Add(text); }
+                    DialogResult result = Answer(form, text);
+                    form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = result; form.Close(); });
+                }
+            }
+        }
+
+        /// <summary>Pumps this thread's messages until the condition holds or the time runs out.</summary>
+        public static bool WaitFor(Func<bool> condition, int timeoutMs = 10000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (!condition())
+            {
+                if (DateTime.Now > end) return false;
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            return true;
+        }
+
+        public void Dispose()
+        {
+            _timer.Dispose();
+        }
+    }
+
+    /// <summary>Private members of the program's classes, reached as the tests need them.</summary>
+    public static class Priv
+    {
+        public static object Call(object target, String method, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            MethodInfo info = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .First(m => m.Name == method && m.GetParameters().Length == args.Length);
+            try { return info.Invoke(target is Type ? null : target, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        public static T Get<T>(object target, String field)
+        {
+            Type type = target as Type ?? target.GetType();
+            return (T)type.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .GetValue(target is Type ? null : target);
+        }
+    }
+}
