@@ -129,3 +129,99 @@ namespace CybeRex.Tests
         }
     }
 }
+
+namespace CybeRex.Tests
+{
+    using CybeRex.Functions;
+    using StompHelper;
+    using XA_SESSIONLib;
+
+    /// <summary>The 라씨 server stand-in that tests/run.sh starts for the test run.</summary>
+    public static class TestServer
+    {
+        public static String Url { get { return Environment.GetEnvironmentVariable("TALVAFEN_TEST_URL") ?? "ws://127.0.0.1:18282/stomp"; } }
+        public static String Http { get { return Environment.GetEnvironmentVariable("TALVAFEN_TEST_HTTP") ?? "http://127.0.0.1:18282"; } }
+
+        /// <summary>Signs in as the login form does (passcode = SHA-256 of the password).</summary>
+        public static StompClient Connect(String user, String password)
+        {
+            var client = new StompClient(Url);
+            if (!client.Connect(user, EncrypFunctions.EncrypToSHA256(password)))
+            {
+                throw new InvalidOperationException("login refused: " + client.LastError);
+            }
+            return client;
+        }
+
+        /// <summary>Issues signals (a JSON list of JSON_SIG10_01) as the relay server's operators do.</summary>
+        public static String PostSignals(String json)
+        {
+            using (var web = new System.Net.WebClient())
+            {
+                web.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
+                web.Encoding = System.Text.Encoding.UTF8;
+                return web.UploadString(Http + "/signals", json);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The xingAPI stand-in's broker on a private copy of its sample state, and a logged-in session
+    /// (sample user demo / demo1234 / cert1234, account 20012345601 with password 0000).
+    /// </summary>
+    public sealed class TestBroker : IDisposable
+    {
+        public const String AccNo = "20012345601";
+        public const String AccPw = "0000";
+        public readonly String StateFile = Path.Combine(Path.GetTempPath(), "xingapi-test-" + Guid.NewGuid().ToString("N") + ".json");
+        public readonly XASession Session;
+
+        public TestBroker(bool login = true)
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xingapi-state.sample.json"), StateFile);
+            Environment.SetEnvironmentVariable("XINGAPI_STANDIN_STATE", StateFile);
+            Session = new XASessionClass();
+            if (!login) return;
+
+            String code = null;
+            var done = new ManualResetEvent(false);
+            ((_IXASessionEvents_Event)Session).Login += (c, m) => { code = c; done.Set(); };
+            Session.ConnectServer("127.0.0.1", 20001);
+            Session.Login("demo", "demo1234", "cert1234", (int)XA_SERVER_TYPE.XA_SIMUL_SERVER, false);
+            if (!done.WaitOne(5000) || code != "0000") throw new InvalidOperationException("broker login failed: " + code);
+        }
+
+        /// <summary>Edits the broker's state file, as a person trying the program would.</summary>
+        public void Edit(Func<String, String> change)
+        {
+            File.WriteAllText(StateFile, change(File.ReadAllText(StateFile)));
+        }
+
+        public void Dispose()
+        {
+            if (Session.IsConnected()) Session.DisconnectServer();
+            Environment.SetEnvironmentVariable("XINGAPI_STANDIN_STATE", null);
+            try { File.Delete(StateFile); } catch (IOException) { }
+        }
+    }
+
+    /// <summary>A MainForm whose statics are reset and whose variables are set as its Load sets them,
+    /// without opening the login dialogs.</summary>
+    public static class TestApp
+    {
+        public static MainForm NewMainForm()
+        {
+            MainForm._usrOrderInfo = null;
+            MainForm._stompClient = null;
+            MainForm._xaSession = null;
+            MainForm._isTalvafenLogin = false;
+            MainForm._isSecLogin = false;
+            MainForm._isForcedTerminate = false;
+            MainForm._secRealDateTime = default(DateTime);
+            var main = new MainForm();
+            IntPtr handle = main.Handle;
+            Priv.Call(main, "InitProgramVariable");
+            return main;
+        }
+    }
+}
