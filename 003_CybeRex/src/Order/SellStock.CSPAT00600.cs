@@ -1,13 +1,184 @@
+using System;
+using System.Threading;
+
+using XA_DATASETLib;
+
+using CybeRex.FormData;
+using CybeRex.SQLite;
+
 namespace CybeRex.Order
 {
     public partial class SellStock
     {
-        private void CSPAT00600_TradeStock(string pBnsTpCode, string pStockCode, string pOrderVolume, string pOrderPrice, string pHogaType)
+        // 증권사 코드 (20 : xingAPI 용)
+        private const string    SEC_CODE_XINGAPI    = "20";
+        // 증권사 응답 대기 시간 (10초)
+        private const int       XA_REPLY_TIMEOUT    = 10 * 1000;
+
+        private AutoResetEvent  _xaReplyEvent       = new AutoResetEvent (false);
+        private Boolean         _xaReplyIsData      = false;
+        private string          _xaReplyMsgCode     = "";
+        private string          _xaReplyMsg         = "";
+
+        /// <summary>
+        /// 현물 매도 주문(CSPAT00600)을 넣고 증권사 응답을 기다린다. 접수되면 주문 번호와 상태 "N"으로,
+        /// 거부되면 상태 "E"와 증권사 메시지로 주문 건을 MainForm에 전송한다.
+        /// </summary>
+        private void CSPAT00600_TradeStock (string pBnsTpCode, string pStockCode, string pOrderVolume, string pOrderPrice, string pHogaType)
         {
+            // 시장가(03), 최유리지정가(06) 주문은 주문 가격 0 으로 입력해야 한다.
+            string ordPrice = pOrderPrice;
+            if ("03".Equals (pHogaType) || "06".Equals (pHogaType))
+            {
+                ordPrice = "0";
+            }
+
+            string lerr = "";
+
+            lock (_LOCK_XA_OBJ)
+            {
+                _xq_CSPAT00600.LoadFromResFile (_xingApiPath + "CSPAT00600.res");
+
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "AcntNo",        0, _usrOrderInfo.selectedAccNo);    // 계좌 번호
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "InptPwd",       0, _usrOrderInfo.selectedAccPw);    // 계좌 비밀번호
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "IsuNo",         0, "A" + pStockCode);               // 종목 번호
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "OrdQty",        0, pOrderVolume);                   // 주문 수량
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "OrdPrc",        0, ordPrice);                       // 주문 가격
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "BnsTpCode",     0, pBnsTpCode);                     // 매매 구분(1:매도, 2:매수)
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "OrdprcPtnCode", 0, pHogaType);                      // 호가 유형
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "MgntrnCode",    0, "000");                          // 신용 거래 코드(보통)
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "LoanDt",        0, "");                             // 대출일
+                _xq_CSPAT00600.SetFieldData ("CSPAT00600InBlock1", "OrdCndiTpCode", 0, "0");                            // 주문 조건(없음)
+
+                _log.InfoFormat ("매도 주문 요청. 종목 : {0}/{1}, 수량 : {2}, 가격 : {3}, 호가유형 : {4}",
+                                 pStockCode, _sigInfo.stockName, pOrderVolume, ordPrice, pHogaType);
+
+                lerr = Request_XaQuery (_xq_CSPAT00600);
+                if (String.IsNullOrEmpty (lerr))
+                {
+                    _newOrderInfo.orderNo = _xq_CSPAT00600.GetFieldData ("CSPAT00600OutBlock2", "OrdNo", 0);
+                }
+            }
+
+            _newOrderInfo.secCode = SEC_CODE_XINGAPI;
+            _sigInfo.isProcessed  = true;
+
+            if (String.IsNullOrEmpty (lerr))
+            {
+                // 주문 접수 완료 (미체결)
+                _newOrderInfo.orderStat = "N";
+                _log.InfoFormat ("매도 주문 접수. 종목 : {0}/{1}, 주문번호 : {2}", pStockCode, _sigInfo.stockName, _newOrderInfo.orderNo);
+            }
+            else
+            {
+                // 증권사에서 주문 거부 (주문 오류)
+                _sigInfo.isError    = true;
+                _sigInfo.dataDesc   = lerr;
+
+                _newOrderInfo.orderStat = "E";
+                _newOrderInfo.dataDesc  = lerr;
+                _log.ErrorFormat ("매도 주문 오류 : {0}", lerr);
+            }
+
+            // 시그널 정보 업데이트
+            QueryLocalTable.Update_SIGNAL_ISSUE (_sigInfo);
+
+            // 갱신: MainForm으로 해당 신규 주문 건을 전송.
+            SEND_OrderInfoToMain (_newOrderInfo);
         }
 
-        private void CSPAT00800_CancelOrder(string pOrgOrderNo, string pStockCode, string pOrderVolume)
+        /// <summary>
+        /// 미체결 매수 주문의 잔량을 취소(CSPAT00800)한다. 취소되면 원주문을 취소(C) 상태로 저장한다.
+        /// </summary>
+        private void CSPAT00800_CancelOrder (string pOrgOrderNo, string pStockCode, string pOrderVolume)
         {
+            lock (_LOCK_XA_OBJ)
+            {
+                _xq_CSPAT00800.LoadFromResFile (_xingApiPath + "CSPAT00800.res");
+
+                _xq_CSPAT00800.SetFieldData ("CSPAT00800InBlock1", "OrgOrdNo",  0, pOrgOrderNo);                    // 원주문 번호
+                _xq_CSPAT00800.SetFieldData ("CSPAT00800InBlock1", "AcntNo",    0, _usrOrderInfo.selectedAccNo);    // 계좌 번호
+                _xq_CSPAT00800.SetFieldData ("CSPAT00800InBlock1", "InptPwd",   0, _usrOrderInfo.selectedAccPw);    // 계좌 비밀번호
+                _xq_CSPAT00800.SetFieldData ("CSPAT00800InBlock1", "IsuNo",     0, "A" + pStockCode);               // 종목 번호
+                _xq_CSPAT00800.SetFieldData ("CSPAT00800InBlock1", "OrdQty",    0, pOrderVolume);                   // 취소 수량
+
+                _log.InfoFormat ("매수 주문 취소 요청. 원주문번호 : {0}, 종목 : {1}, 수량 : {2}", pOrgOrderNo, pStockCode, pOrderVolume);
+
+                string lerr = Request_XaQuery (_xq_CSPAT00800);
+                if (!String.IsNullOrEmpty (lerr))
+                {
+                    // 이미 체결되었거나 취소된 주문 등. 원주문 상태는 주문/체결 내역 갱신시 반영된다.
+                    _log.ErrorFormat ("매수 주문 취소 오류. 원주문번호 : {0}, {1}", pOrgOrderNo, lerr);
+                    return;
+                }
+
+                OrderStatusInfo statInfo = new OrderStatusInfo ();
+                statInfo.orderNo    = pOrgOrderNo;
+                statInfo.stockCode  = pStockCode;
+                statInfo.orderDesc  = String.Format ("매도 신호로 미체결 매수 주문 취소 (취소 주문번호 : {0}) {1}",
+                                                     _xq_CSPAT00800.GetFieldData ("CSPAT00800OutBlock2", "OrdNo", 0), _xaReplyMsg);
+
+                QueryLocalTable.Update_USER_ORDER_INFO_Cancel (statInfo);
+            }
+        }
+
+        /// <summary>
+        /// 요청 후 증권사 응답을 기다린다. 정상 응답(ReceiveData)이면 빈 문자열, 아니면 오류 내용.
+        /// </summary>
+        private string Request_XaQuery (XAQuery pXaQuery)
+        {
+            pXaQuery.ReceiveData      += new _IXAQueryEvents_ReceiveDataEventHandler (XaQuery_ReceiveData);
+            pXaQuery.ReceiveMessage   += new _IXAQueryEvents_ReceiveMessageEventHandler (XaQuery_ReceiveMessage);
+            try
+            {
+                _xaReplyEvent.Reset ();
+                _xaReplyIsData = false;
+                int nReqId = pXaQuery.Request (false);
+                if (nReqId < 0)
+                {
+                    return String.Format ("증권사 주문 요청 오류 : [{0}] {1}", nReqId, pXaQuery.GetErrorMessage (nReqId));
+                }
+                if (!_xaReplyEvent.WaitOne (XA_REPLY_TIMEOUT))
+                {
+                    return "증권사 주문 응답 시간 초과";
+                }
+                if (!_xaReplyIsData)
+                {
+                    return String.Format ("[{0}] {1}", _xaReplyMsgCode, _xaReplyMsg);
+                }
+            }
+            finally
+            {
+                pXaQuery.ReceiveData      -= new _IXAQueryEvents_ReceiveDataEventHandler (XaQuery_ReceiveData);
+                pXaQuery.ReceiveMessage   -= new _IXAQueryEvents_ReceiveMessageEventHandler (XaQuery_ReceiveMessage);
+            }
+
+            return "";
+        }
+
+        /// <summary>
+        /// 주문 접수 (ReceiveMessage 다음에 수신)
+        /// </summary>
+        private void XaQuery_ReceiveData (string szTrCode)
+        {
+            _xaReplyIsData = true;
+            _xaReplyEvent.Set ();
+        }
+
+        /// <summary>
+        /// 증권사 메시지. 코드 "00000" ~ "00999" 는 정상(ReceiveData 대기), 그 외는 거부.
+        /// </summary>
+        private void XaQuery_ReceiveMessage (bool bIsSystemError, string nMessageCode, string szMessage)
+        {
+            _xaReplyMsgCode = nMessageCode;
+            _xaReplyMsg     = (szMessage ?? "").Trim ();
+
+            int nCode;
+            if (bIsSystemError || !Int32.TryParse (nMessageCode, out nCode) || (nCode >= 1000))
+            {
+                _xaReplyIsData = false;
+                _xaReplyEvent.Set ();
+            }
         }
     }
 }
