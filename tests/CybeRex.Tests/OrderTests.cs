@@ -140,6 +140,14 @@ namespace CybeRex.Tests
                 Assert.Equal("N", Cell(db, "OT-S2", "order_stat"));
                 Assert.Equal("10", Cell(db, "OT-S2", "order_vol"));
                 Assert.Equal(0, Held(broker, "005930"));
+
+                // Read back as N (as ORD20_RR01 brings it after a restart), the refresh sees it cancelled at the broker.
+                db.Query("UPDATE user_order_info SET order_stat = 'N' WHERE sig_idx = 'OT-S1'");
+                var form = new OrderListForm();
+                form.Show();
+                Assert.True(DialogCloser.WaitFor(() => Cell(db, "OT-S1", "order_stat") == "C"));
+                Assert.Equal("F", Cell(db, "OT-S2", "order_stat"));
+                form.Close();
                 MainForm._stompClient.Dispose();
             }
         }

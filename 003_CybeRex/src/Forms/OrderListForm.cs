@@ -168,6 +168,13 @@ namespace CybeRex.Forms
                     statInfo.contractPrice = _xq_t0425.GetFieldData("t0425OutBlock1", "cheprice", i);
                     statInfo.orderDesc = _xq_t0425.GetFieldData("t0425OutBlock1", "status", i);
 
+                    // 체결 없이 잔량이 0 이면 취소된 주문이다.
+                    if ("0".Equals(statInfo.remainQty) && "0".Equals(statInfo.contractQty))
+                    {
+                        QueryLocalTable.Update_USER_ORDER_INFO_Cancel(statInfo);
+                        continue;
+                    }
+
                     QueryLocalTable.Update_USER_ORDER_INFO_OrderStatus(statInfo);
                 }
             }
