@@ -409,6 +409,7 @@ namespace CybeRex.SQLite
                         mngStock.prodName = DBUtil.ReadString(dt.Rows[i], "prod_name");
                         mngStock.stockCode = DBUtil.ReadString(dt.Rows[i], "stock_code");
                         mngStock.stockName = DBUtil.ReadString(dt.Rows[i], "stock_name");
+                        mngStock.managedYN = DBUtil.ReadString(dt.Rows[i], "managed_yn");
                         // The stored numeric text is shown with group separators, for example
                         // 1500000 becomes "1,500,000". ReadStringToInt limits each value to the
                         // Int32 range.
