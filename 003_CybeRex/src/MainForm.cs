@@ -1341,7 +1341,7 @@ namespace CybeRex
             }
 
             // 실시간 현황 화면 호출.
-            if (_mngedStockForm == null)
+            if ((_mngedStockForm == null) || _mngedStockForm.IsDisposed)
             {
                 // The view receives the shared order info. Its account callback re-evaluates
                 // whether trading is allowed.
