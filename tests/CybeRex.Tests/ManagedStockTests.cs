@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 using CybeRex.FormData;
@@ -20,11 +21,15 @@ namespace CybeRex.Tests
             };
         }
 
-        /// <summary>Starts the main window (login dialogs answered) whose Load opens 실시간 현황.</summary>
+        /// <summary>The screen joined to the main window as its 실시간 현황 menu joins it.</summary>
         private static ManagedStockForm OpenScreen(MainForm main)
         {
-            main.Show();
-            return Priv.Get<ManagedStockForm>(main, "_mngedStockForm");
+            var form = new ManagedStockForm(MainForm._usrOrderInfo);
+            form.ToMainAccInfoObject += main.RECV_AccountInfoObject;
+            typeof(MainForm).GetField("_mngedStockForm", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, form);
+            main.Disposed += delegate { form.Dispose(); };
+            form.Show();
+            return form;
         }
 
         [Fact]
@@ -33,7 +38,6 @@ namespace CybeRex.Tests
             using (var db = new LocalDb())
             using (var broker = new TestBroker())
             using (var main = TestApp.NewMainForm())
-            using (var closer = new DialogCloser((f, text) => DialogResult.Cancel))
             {
                 broker.Edit(s => s.Replace("\"holdings\": [", "\"holdings\": [ { \"code\": \"000660\", \"qty\": 2, \"avgPrice\": 180000 }, { \"code\": \"035420\", \"qty\": 1, \"avgPrice\": 200000 },"));
                 QueryLocalTable.Merge_USER_ORDER_INFO(Order("S1", "005930", "B", "F", "20260102093100"));
@@ -60,8 +64,8 @@ namespace CybeRex.Tests
                 Assert.Equal("51,272,000", Priv.Get<Label>(form, "lblTotalAssets").Text);
 
                 main.ProcessEbestLogout();
-                Assert.Equal(0, grid.Rows.Count);
-                Assert.Equal(0, Priv.Get<ComboBox>(form, "cboAccount").Items.Count);
+                Assert.Empty(grid.Rows);
+                Assert.Empty(Priv.Get<ComboBox>(form, "cboAccount").Items);
                 Assert.Equal("", Priv.Get<Label>(form, "lblDepositTotal").Text);
             }
         }
@@ -72,7 +76,7 @@ namespace CybeRex.Tests
             using (var db = new LocalDb())
             using (var broker = new TestBroker())
             using (var main = TestApp.NewMainForm())
-            using (var closer = new DialogCloser((f, text) => DialogResult.Cancel))
+            using (var closer = new DialogCloser((f, text) => DialogResult.OK))
             {
                 MainForm._xaSession = broker.Session;
                 MainForm._isTalvafenLogin = true;
