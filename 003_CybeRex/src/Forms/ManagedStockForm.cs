@@ -716,10 +716,11 @@ namespace CybeRex.Forms
             // 
             // grpUsingProd
             // 
+            this.grpUsingProd.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right));
             this.grpUsingProd.Controls.Add(this.lstUsingProd);
             this.grpUsingProd.Location = new Point(830, 5);
             this.grpUsingProd.Name = "grpUsingProd";
-            this.grpUsingProd.Size = new Size(320, 105);
+            this.grpUsingProd.Size = new Size(344, 105);
             this.grpUsingProd.TabIndex = 2;
             this.grpUsingProd.TabStop = false;
             this.grpUsingProd.Text = "이용중인 상품";
