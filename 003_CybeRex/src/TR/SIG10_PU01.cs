@@ -69,6 +69,9 @@ namespace CybeRex.TR
                 // A failure here returns null although the signal rows are already stored, so the
                 // two tables can drift apart.
                 if (!this.Insert_LOGIC_HOLDING_STOCK(result)) return null;
+
+                // 시그널 타임라인에 신호 발생 내역 추가.
+                if (!this.Insert_SIGINFO_TIMELINE(result)) return null;
             }
             catch (Exception e)
             {
