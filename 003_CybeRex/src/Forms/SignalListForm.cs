@@ -413,6 +413,8 @@ namespace CybeRex.Forms {
             this._stompClient.Send("/app/user/SIG20_RR01", rtsMesg);
         }
         private void btnRefresh_Click(object sender, EventArgs e) {
+            // 화면을 연 뒤 다시 로그인했으면 새 클라이언트로 요청한다.
+            this._stompClient = MainForm._stompClient;
             if (this._stompClient == null || this._stompClient.IsAlive == false) {
                 MessageBoxEx.Show(this, "현재 라씨 서버에 로그아웃 상태입니다.", "라씨 자동매매", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -421,6 +423,8 @@ namespace CybeRex.Forms {
             this.REQUEST_NextPage("", this._pageNo, this._pageItemSize);
         }
         private void btnMore_Click(object sender, EventArgs e) {
+            // 화면을 연 뒤 다시 로그인했으면 새 클라이언트로 요청한다.
+            this._stompClient = MainForm._stompClient;
             if (this._stompClient == null || this._stompClient.IsAlive == false) {
                 MessageBoxEx.Show(this, "현재 라씨 서버에 로그아웃 상태입니다.", "라씨 자동매매", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
