@@ -28,7 +28,7 @@ namespace CybeRex.Forms
             this.lblWaitMsg.Font = new Font("맑은 고딕", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(129)));
             this.lblWaitMsg.Location = new Point(12, 12);
             this.lblWaitMsg.Name = "lblWaitMsg";
-            this.lblWaitMsg.Size = new Size(296, 33);
+            this.lblWaitMsg.Size = new Size(296, 53);
             this.lblWaitMsg.TabIndex = 0;
             this.lblWaitMsg.Text = "시그널 내역을 조회중입니다. 잠시만 기다려 주세요.";
             this.lblWaitMsg.TextAlign = ContentAlignment.MiddleCenter;
@@ -36,7 +36,7 @@ namespace CybeRex.Forms
             // progressBar
             // 
             this.progressBar.Dock = DockStyle.Bottom;
-            this.progressBar.Location = new Point(12, 45);
+            this.progressBar.Location = new Point(12, 65);
             this.progressBar.MarqueeAnimationSpeed = 30;
             this.progressBar.Name = "progressBar";
             this.progressBar.Size = new Size(296, 23);
@@ -47,7 +47,7 @@ namespace CybeRex.Forms
             // 
             this.AutoScaleDimensions = new SizeF(7F, 15F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(320, 80);
+            this.ClientSize = new Size(320, 100);
             this.ControlBox = false;
             this.Controls.Add(this.lblWaitMsg);
             this.Controls.Add(this.progressBar);
