@@ -135,6 +135,8 @@ namespace CybeRex.Tests
             {
                 var main = TestApp.NewMainForm();
                 MainForm._stompClient = TestServer.Connect("trader", "trader123");
+                // Under Mono an earlier test's Application.Exit leaves a quit message that ends the next ShowDialog at once.
+                Application.DoEvents();
                 try
                 {
                     Func<String, String, String, JSON_USR10_01> user = (trialYn, trialEnd, autoTradeYn) => new JSON_USR10_01
@@ -194,7 +196,9 @@ namespace CybeRex.Tests
                 Assert.Equal(DialogResult.Yes, trial.DialogResult);
                 Assert.True(DialogCloser.WaitFor(() => { lock (replies) { return replies.Contains("USR10_SD01") && replies.Contains("USR10_SD02"); } }));
 
+                Application.DoEvents();
                 Assert.Equal(DialogResult.No, new PriorConsentForm(client).ShowDialog());
+                Assert.Single(closer.Seen);
                 var cancel = new FreeTrialGuideForm(client, true);
                 cancel.Show();
                 Priv.Call(cancel, "btnCancel_Click", null, EventArgs.Empty);
