@@ -77,7 +77,7 @@ namespace CybeRex.Tests
                 s.isTalvafenAutoLogIn = saved[1];
                 s.TalvafenUserId = saved[2];
                 s.TalvafenUserPw = saved[3];
-                s.Save();
+                Priv.Call(typeof(LoginTalvafenForm), "SaveSettings");
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -71,8 +72,20 @@ namespace CybeRex.Forms
                 Settings.Default.isTalvafenAutoLogIn = "N";
                 Settings.Default.TalvafenUserId = String.Empty;
                 Settings.Default.TalvafenUserPw = String.Empty;
-                Settings.Default.Save();
+                SaveSettings();
             }
+        }
+
+        /// <summary>
+        /// 설정 저장. Mono는 기본값 그대로인 설정을 빈 값으로 저장하므로 모든 설정을 다시 넣은 뒤 저장한다.
+        /// </summary>
+        private static void SaveSettings()
+        {
+            foreach (SettingsProperty property in Settings.Default.Properties)
+            {
+                Settings.Default[property.Name] = Settings.Default[property.Name];
+            }
+            Settings.Default.Save();
         }
 
         /// <summary>
@@ -123,7 +136,7 @@ namespace CybeRex.Forms
                 Settings.Default.isTalvafenAutoLogIn = "Y";
                 Settings.Default.TalvafenUserId = userId;
                 Settings.Default.TalvafenUserPw = Des3.Encrypt(userPw);
-                Settings.Default.Save();
+                SaveSettings();
             }
 
             if (SEND_StompObjectToCaller != null)
