@@ -1276,6 +1276,7 @@ namespace CybeRex
                 // Display a Dialog Box.
                 if (prorForm.ShowDialog() != DialogResult.Yes)
                 {
+                    _isForcedTerminate = true;
                     Application.Exit();
                 }
             });
@@ -1304,6 +1305,7 @@ namespace CybeRex
 
                 if (freeTrialForm.ShowDialog() != DialogResult.Yes)
                 {
+                    _isForcedTerminate = true;
                     Application.Exit();
                 }
             });
