@@ -146,7 +146,6 @@ namespace CybeRex.Tests
                     var cases = new[]
                     {
                         Tuple.Create(user("N", "", "Y"), "무료체험 안내"),
-                        Tuple.Create(user("Y", Day(-1), "Y"), "무료체험 종료"),
                         Tuple.Create(user("Y", Day(3), "N"), "자동매매 이용 동의"),
                         Tuple.Create(user("Y", Day(3), "Y"), (String)null),
                     };
@@ -167,6 +166,14 @@ namespace CybeRex.Tests
                     Priv.Call(main, "MainForm_Shown", main, EventArgs.Empty);
                     String period = DateTime.Now.AddDays(-10).ToString("yyyy-MM-dd") + " ~ " + DateTime.Now.AddDays(5).ToString("yyyy-MM-dd");
                     Assert.Equal(new[] { "무료체험을 시작합니다.\n\n체험 기간 : " + period, "이용 상품 안내" }, closer.Seen);
+
+                    // Trial over: its only answer is not Yes, and the program exits without asking to confirm.
+                    closer.Seen.Clear();
+                    closer.Answer = (f, text) => DialogResult.OK;
+                    main.ProcessTalvafenMessage(Reply("USR10_RR01", user("Y", Day(-1), "Y")));
+                    Application.DoEvents();
+                    Assert.Equal(new[] { "무료체험 종료" }, closer.Seen);
+                    Assert.True(MainForm._isForcedTerminate);
                 }
                 finally
                 {
