@@ -153,7 +153,7 @@ namespace CybeRex
         public MainForm()
         {
             InitializeComponent();
-            // Mono은 Load 중에 생성 스레드를 기록하지 않아 수신 Worker의 Invoke가 UI 스레드로 가지 않으므로 핸들을 먼저 생성.
+            // Mono는 Load 중에 생성 스레드를 기록하지 않아 수신 Worker의 Invoke가 UI 스레드로 가지 않으므로 핸들을 먼저 생성.
             CreateHandle();
         }
 
