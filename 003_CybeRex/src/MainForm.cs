@@ -153,6 +153,8 @@ namespace CybeRex
         public MainForm()
         {
             InitializeComponent();
+            // Mono는 Load 중에 생성 스레드를 기록하지 않아 수신 Worker의 Invoke가 UI 스레드로 가지 않으므로 핸들을 먼저 생성.
+            CreateHandle();
         }
 
         #region 폼 로드/클로즈 시 수행되는 메소드
@@ -1274,6 +1276,7 @@ namespace CybeRex
                 // Display a Dialog Box.
                 if (prorForm.ShowDialog() != DialogResult.Yes)
                 {
+                    _isForcedTerminate = true;
                     Application.Exit();
                 }
             });
@@ -1302,6 +1305,7 @@ namespace CybeRex
 
                 if (freeTrialForm.ShowDialog() != DialogResult.Yes)
                 {
+                    _isForcedTerminate = true;
                     Application.Exit();
                 }
             });
