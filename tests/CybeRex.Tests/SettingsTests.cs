@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Forms;
+
+using CybeRex.FormData;
+using CybeRex.Forms;
+using CybeRex.Json.Order;
+using CybeRex.Json.User;
+using StompHelper;
+using Xunit;
+
+namespace CybeRex.Tests
+{
+    public class SettingsTests
+    {
+        // trader's seed settings: saving them again leaves the server as other tests expect.
+        private static JSON_ORD10_01 Seed()
+        {
+            return new JSON_ORD10_01 { buyMaxAmount = "10000000", buyMaxStock = "5", buyPriceType = "1", sellPriceType = "2", ignoreSigTime = "N", sigValidTime = "10" };
+        }
+
+        [Fact]
+        public void Save_shows_the_settings_sends_ORD10_SD01_and_the_reply_refreshes_orderSetting()
+        {
+            using (new LocalDb())
+            using (var closer = new DialogCloser((f, text) => DialogResult.OK))
+            {
+                var main = TestApp.NewMainForm();
+                MainForm._stompClient = TestServer.Connect("trader", "trader123");
+                MainForm._stompClient.SetOnMessageByUserHandler(main.ProcessReceivedStompMessage);
+                MainForm._stompClient.Subscribe("/user/queue");
+                JSON_ORD10_01 before = Seed();
+                MainForm._usrOrderInfo.orderSetting = before;
+
+                // The form's fields come from the current settings, and 저장 sends what they show.
+                var form = new OrderSettingForm(MainForm._stompClient, before);
+                form.Show();
+                Assert.Equal("10,000,000", Priv.Get<TextBox>(form, "txtBuyMaxAmount").Text);
+                Priv.Get<Button>(form, "btnSave").PerformClick();
+                Assert.True(form.IsDisposed);
+
+                Assert.True(DialogCloser.WaitFor(() => MainForm._usrOrderInfo.orderSetting != before));
+                Assert.Contains("주문 설정 정보가 저장되었습니다.", closer.Seen);
+                JSON_ORD10_01 after = MainForm._usrOrderInfo.orderSetting;
+                Assert.Equal(new[] { "10000000", "5", "1", "2", "N", "10" },
+                    new[] { after.buyMaxAmount, after.buyMaxStock, after.buyPriceType, after.sellPriceType, after.ignoreSigTime, after.sigValidTime });
+                Assert.False(String.IsNullOrEmpty(after.lastBizDate));
+                MainForm._stompClient.Dispose();
+            }
+        }
+
+        [Fact]
+        public void Save_refuses_an_empty_or_non_numeric_amount_and_a_stock_count_of_0_and_sends_nothing()
+        {
+            using (var closer = new DialogCloser((f, text) => DialogResult.OK))
+            using (StompClient client = TestServer.Connect("trader", "trader123"))
+            {
+                var received = new List<StompMessage>();
+                client.SetOnMessageByUserHandler(m => { lock (received) { received.Add(m); } });
+                client.Subscribe("/user/queue");
+
+                var form = new OrderSettingForm(client, Seed());
+                form.Show();
+                foreach (var bad in new[] { Tuple.Create("", 5), Tuple.Create("1천만", 5), Tuple.Create("10,000,000", 0) })
+                {
+                    Priv.Get<TextBox>(form, "txtBuyMaxAmount").Text = bad.Item1;
+                    Priv.Get<NumericUpDown>(form, "numBuyMaxStock").Value = bad.Item2;
+                    int seen = closer.Seen.Count;
+                    Priv.Get<Button>(form, "btnSave").PerformClick();
+                    Assert.Equal(seen + 1, closer.Seen.Count);
+                    Assert.False(form.IsDisposed);
+                }
+
+                // Anything sent would be answered (saved or refused with 9002) within this wait.
+                DialogCloser.WaitFor(() => false, 1500);
+                Assert.Empty(received);
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void MyPage_shows_the_user_and_products_and_rereads_them_when_activated()
+        {
+            using (var host = new Form { IsMdiContainer = true })
+            {
+                host.Show();
+                var other = new Form { MdiParent = host };
+                other.Show();
+                var info = new UserOrderInfo();
+                info.userInfo = new JSON_USR10_01 { userId = "trader", userNick = "트레이더", autoTradeYn = "Y", autoTradeDate = "20240101090500", freeTrialStart = "20240102090000", freeTrialEnd = "20991231235959" };
+                var page = new MyPageForm(info) { MdiParent = host };
+                page.Show();
+                page.Activate();
+                Application.DoEvents();
+                Assert.Equal("2024-01-02 ~ 2099-12-31", Priv.Get<TextBox>(page, "txtFreeTrial").Text);
+                Assert.Equal("동의 (2024-01-01)", Priv.Get<TextBox>(page, "txtAutoTrade").Text);
+                Assert.Equal("", Priv.Get<TextBox>(page, "txtUserName").Text);
+
+                // Products that arrive later show the next time the page is activated.
+                info.listUsingProdInfo = new List<JSON_USR20_01> { new JSON_USR20_01 { prodName = "매매의 신", gradeCode = "1050002", startDate = "20240102", endDate = "20991231", remainDays = "27000" } };
+                other.Activate();
+                page.Activate();
+                Application.DoEvents();
+                DataGridView grid = Priv.Get<DataGridView>(page, "dgvProdList");
+                Assert.Equal(1, grid.Rows.Count);
+                Assert.Equal(new object[] { "매매의 신", "프리미엄", "2024-01-02 ~ 2099-12-31", "27000" },
+                    new[] { grid.Rows[0].Cells[0].Value, grid.Rows[0].Cells[1].Value, grid.Rows[0].Cells[2].Value, grid.Rows[0].Cells[3].Value });
+            }
+        }
+    }
+}
