@@ -62,6 +62,8 @@ namespace CybeRex.Tests
 
                 var form = new OrderSettingForm(client, Seed());
                 form.Show();
+                // Under Mono an earlier test's Application.Exit leaves a quit message that ends the next modal box at once.
+                Application.DoEvents();
                 foreach (var bad in new[] { Tuple.Create("", 5), Tuple.Create("1천만", 5), Tuple.Create("10,000,000", 0) })
                 {
                     Priv.Get<TextBox>(form, "txtBuyMaxAmount").Text = bad.Item1;
