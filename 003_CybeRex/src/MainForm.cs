@@ -1426,8 +1426,9 @@ namespace CybeRex
             // 주문 설정 화면 호출.
             OrderSettingForm os = new OrderSettingForm(MainForm._stompClient, MainForm._usrOrderInfo.orderSetting);
             os.StartPosition = FormStartPosition.Manual;
-            // The settings dialog opens offset by 200 and 50 px from the currently active form.
-            Point activeForm = ActiveForm.Location;
+            // The settings dialog opens offset by 200 and 50 px from the currently active form
+            // (the main form when none is active, as under Mono without a window manager).
+            Point activeForm = (ActiveForm ?? this).Location;
             os.Location = new Point(activeForm.X + 200, activeForm.Y + 50);
             os.ShowDialog();
         }

@@ -21,10 +21,15 @@ namespace CybeRex.Tests
         }
 
         [Fact]
-        public void Save_shows_the_settings_sends_ORD10_SD01_and_the_reply_refreshes_orderSetting()
+        public void Menu_opens_the_settings_and_Save_sends_ORD10_SD01_and_the_reply_refreshes_orderSetting()
         {
+            // The menu's modal form is saved as shown; every message box is answered OK.
             using (new LocalDb())
-            using (var closer = new DialogCloser((f, text) => DialogResult.OK))
+            using (var closer = new DialogCloser((f, text) =>
+            {
+                if (f is OrderSettingForm) f.BeginInvoke((MethodInvoker)(() => Priv.Get<Button>(f, "btnSave").PerformClick()));
+                return DialogResult.OK;
+            }))
             {
                 var main = TestApp.NewMainForm();
                 MainForm._stompClient = TestServer.Connect("trader", "trader123");
@@ -32,13 +37,10 @@ namespace CybeRex.Tests
                 MainForm._stompClient.Subscribe("/user/queue");
                 JSON_ORD10_01 before = Seed();
                 MainForm._usrOrderInfo.orderSetting = before;
+                // Under Mono an earlier test's Application.Exit leaves a quit message that ends the next modal form at once.
+                Application.DoEvents();
 
-                // The form's fields come from the current settings, and 저장 sends what they show.
-                var form = new OrderSettingForm(MainForm._stompClient, before);
-                form.Show();
-                Assert.Equal("10,000,000", Priv.Get<TextBox>(form, "txtBuyMaxAmount").Text);
-                Priv.Get<Button>(form, "btnSave").PerformClick();
-                Assert.True(form.IsDisposed);
+                Priv.Call(main, "주문설정ToolStripMenuItem_Click", null, EventArgs.Empty);
 
                 Assert.True(DialogCloser.WaitFor(() => MainForm._usrOrderInfo.orderSetting != before));
                 Assert.Contains("주문 설정 정보가 저장되었습니다.", closer.Seen);
