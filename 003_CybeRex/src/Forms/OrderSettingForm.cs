@@ -220,7 +220,6 @@ namespace CybeRex.Forms
             this.numBuyMaxStock.Name = "numBuyMaxStock";
             this.numBuyMaxStock.Size = new Size(80, 23);
             this.numBuyMaxStock.TabIndex = 1;
-            this.numBuyMaxStock.TextAlign = HorizontalAlignment.Right;
             // 
             // lblBuyPriceType
             // 
