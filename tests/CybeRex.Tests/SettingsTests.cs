@@ -7,6 +7,7 @@ using CybeRex.FormData;
 using CybeRex.Forms;
 using CybeRex.Json.Order;
 using CybeRex.Json.User;
+using CybeRex.SQLite;
 using StompHelper;
 using Xunit;
 
@@ -84,26 +85,31 @@ namespace CybeRex.Tests
         }
 
         [Fact]
-        public void MyPage_shows_the_user_and_products_and_rereads_them_when_activated()
+        public void MyPage_and_Timeline_show_their_data_and_reread_it_each_time_they_are_brought_back()
         {
+            using (var db = new LocalDb())
             using (var host = new Form { IsMdiContainer = true })
             {
                 host.Show();
-                var other = new Form { MdiParent = host };
-                other.Show();
                 var info = new UserOrderInfo();
                 info.userInfo = new JSON_USR10_01 { userId = "trader", userNick = "트레이더", autoTradeYn = "Y", autoTradeDate = "20240101090500", freeTrialStart = "20240102090000", freeTrialEnd = "20991231235959" };
-                var page = new MyPageForm(info) { MdiParent = host };
+                var page = new MyPageForm(info) { MdiParent = host, WindowState = FormWindowState.Maximized };
+                var timeline = new TimelineForm(null) { MdiParent = host, WindowState = FormWindowState.Maximized };
                 page.Show();
+                timeline.Show();
                 page.Activate();
                 Application.DoEvents();
                 Assert.Equal("2024-01-02 ~ 2099-12-31", Priv.Get<TextBox>(page, "txtFreeTrial").Text);
                 Assert.Equal("동의 (2024-01-01)", Priv.Get<TextBox>(page, "txtAutoTrade").Text);
                 Assert.Equal("", Priv.Get<TextBox>(page, "txtUserName").Text);
+                Assert.Equal(0, Priv.Get<DataGridView>(timeline, "dgvSigInfoList").Rows.Count);
 
-                // Products that arrive later show the next time the page is activated.
+                // Products and timeline rows that come later show when the menu brings each back.
                 info.listUsingProdInfo = new List<JSON_USR20_01> { new JSON_USR20_01 { prodName = "매매의 신", gradeCode = "1050002", startDate = "20240102", endDate = "20991231", remainDays = "27000" } };
-                other.Activate();
+                QueryLocalTable.Insert_LogInOutData("라씨", Consts.Consts.LogInOut.LOG_IN);
+                timeline.Activate();
+                Application.DoEvents();
+                Assert.Equal(1, Priv.Get<DataGridView>(timeline, "dgvSigInfoList").Rows.Count);
                 page.Activate();
                 Application.DoEvents();
                 DataGridView grid = Priv.Get<DataGridView>(page, "dgvProdList");
