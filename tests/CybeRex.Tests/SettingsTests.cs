@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using System.Windows.Forms;
 
 using CybeRex.FormData;
@@ -87,7 +86,7 @@ namespace CybeRex.Tests
         [Fact]
         public void MyPage_and_Timeline_show_their_data_and_reread_it_each_time_they_are_brought_back()
         {
-            using (var db = new LocalDb())
+            using (new LocalDb())
             using (var host = new Form { IsMdiContainer = true })
             {
                 host.Show();
