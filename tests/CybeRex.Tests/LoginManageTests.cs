@@ -16,8 +16,6 @@ namespace CybeRex.Tests
             using (var broker = new TestBroker())
             using (var closer = new DialogCloser((f, text) => DialogResult.OK))
             {
-                // A quit left posted by an earlier MainForm's Application.Exit would end the next modal loop at once.
-                Application.DoEvents();
                 MainForm main = TestApp.NewMainForm();
                 Priv.Call(main, "로그인ToolStripMenuItem_Click", null, EventArgs.Empty);
                 var screen = Priv.Get<LoginManageForm>(main, "_loginMgrForm");

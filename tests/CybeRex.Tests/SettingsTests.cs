@@ -37,8 +37,6 @@ namespace CybeRex.Tests
                 MainForm._stompClient.Subscribe("/user/queue");
                 JSON_ORD10_01 before = Seed();
                 MainForm._usrOrderInfo.orderSetting = before;
-                // Under Mono an earlier test's Application.Exit leaves a quit message that ends the next modal form at once.
-                Application.DoEvents();
 
                 Priv.Call(main, "주문설정ToolStripMenuItem_Click", null, EventArgs.Empty);
 
@@ -64,8 +62,6 @@ namespace CybeRex.Tests
 
                 var form = new OrderSettingForm(client, Seed());
                 form.Show();
-                // Under Mono an earlier test's Application.Exit leaves a quit message that ends the next modal box at once.
-                Application.DoEvents();
                 foreach (var bad in new[] { Tuple.Create("", 5), Tuple.Create("1천만", 5), Tuple.Create("10,000,000", 0) })
                 {
                     Priv.Get<TextBox>(form, "txtBuyMaxAmount").Text = bad.Item1;

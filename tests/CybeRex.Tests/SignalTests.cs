@@ -12,8 +12,6 @@ namespace CybeRex.Tests
         /// <summary>A fresh MainForm logged in to the server as trader, its login replies stored.</summary>
         private static MainForm LoggedIn(LocalDb db)
         {
-            // A quit left posted by an earlier MainForm's Application.Exit would end the next modal loop at once.
-            Application.DoEvents();
             MainForm main = TestApp.NewMainForm();
             main.RECV_StompClientObject(TestServer.Connect("trader", "trader123"), "trader");
             Assert.True(DialogCloser.WaitFor(() => MainForm._usrOrderInfo.listUsingProdInfo != null

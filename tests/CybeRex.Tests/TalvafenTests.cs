@@ -135,8 +135,6 @@ namespace CybeRex.Tests
             {
                 var main = TestApp.NewMainForm();
                 MainForm._stompClient = TestServer.Connect("trader", "trader123");
-                // Under Mono an earlier test's Application.Exit leaves a quit message that ends the next ShowDialog at once.
-                Application.DoEvents();
                 try
                 {
                     Func<String, String, String, JSON_USR10_01> user = (trialYn, trialEnd, autoTradeYn) => new JSON_USR10_01

@@ -62,6 +62,9 @@ namespace CybeRex.Tests
         public DialogCloser(Func<Form, String, DialogResult> answer)
         {
             Answer = answer;
+            // Under Mono a MainForm closed by an earlier test leaves Application.Exit's quit message
+            // posted; it would end the next modal loop at once.
+            Application.DoEvents();
             _timer = new System.Threading.Timer(Tick, null, 200, 200);
         }
 
@@ -218,6 +221,7 @@ namespace CybeRex.Tests
             MainForm._isSecLogin = false;
             MainForm._isForcedTerminate = false;
             MainForm._secRealDateTime = default(DateTime);
+            Application.DoEvents();
             var main = new MainForm();
             IntPtr handle = main.Handle;
             Priv.Call(main, "InitProgramVariable");
