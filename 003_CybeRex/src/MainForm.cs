@@ -179,6 +179,13 @@ namespace CybeRex
             // Opens the real-time view once logins are done. This is skipped if a forced exit was
             // triggered during login.
             실시간현황ToolStripMenuItem.PerformClick();
+
+            // 로그인 대화상자 안에서 강제 종료(Application.Exit)되면 Mono에서는 메인 폼이 먼저 해제되어
+            // 메인 메세지 루프가 끝나지 않으므로 프로세스를 종료한다.
+            if (_isForcedTerminate == true)
+            {
+                Environment.Exit(0);
+            }
         }
 
         private void MainForm_Shown(object sender, EventArgs e)
