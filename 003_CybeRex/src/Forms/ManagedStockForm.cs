@@ -11,6 +11,7 @@ using log4net;
 using XA_DATASETLib;
 
 using CybeRex.FormData;
+using CybeRex.Order;
 using CybeRex.Json.User;
 using CybeRex.SQLite;
 
@@ -29,9 +30,6 @@ namespace CybeRex.Forms
 
         // 재구성(삭제 후 입력)이 두 스레드에서 겹치지 않도록 잠금.
         private static readonly object _LOCK_MNG_STOCK = new object();
-
-        // 증권사 TR 응답 대기 시간(ms)
-        private const int TR_WAIT_TIME = 10 * 1000;
 
         public event ToMainAccInfoObjectHandler ToMainAccInfoObject;
 
@@ -308,6 +306,7 @@ namespace CybeRex.Forms
         /// </summary>
         private TalvafenAssetData Process_AccountData(String pAccNo, String pAccPw)
         {
+            String errCode;
             String errMsg;
             XAQueryClass xqCSPAQ12200 = Request_CSPAQ12200(pAccNo, pAccPw, out errMsg);
             if (xqCSPAQ12200 == null)
@@ -325,7 +324,7 @@ namespace CybeRex.Forms
             xqT0424.SetFieldData("t0424InBlock", "dangb", 0, "0");        // 단일가 구분 : 정규장
             xqT0424.SetFieldData("t0424InBlock", "charge", 0, "1");       // 제비용 포함
             xqT0424.SetFieldData("t0424InBlock", "cts_expcode", 0, "");
-            if (!RequestTr(xqT0424, out errMsg))
+            if (!XaQueryRequest.Request(xqT0424, out errCode, out errMsg))
             {
                 _log.ErrorFormat("[t0424] 계좌 잔고 조회 실패 : {0}", errMsg);
                 return null;
@@ -400,6 +399,7 @@ namespace CybeRex.Forms
         /// </summary>
         private XAQueryClass Request_CSPAQ12200(String pAccNo, String pAccPw, out String pErrMsg)
         {
+            String errCode;
             XAQueryClass xqCSPAQ12200 = new XAQueryClass();
             xqCSPAQ12200.LoadFromResFile(MainForm._xingApiPath + "CSPAQ12200.res");
             xqCSPAQ12200.SetFieldData("CSPAQ12200InBlock1", "RecCnt", 0, "1");
@@ -407,55 +407,7 @@ namespace CybeRex.Forms
             xqCSPAQ12200.SetFieldData("CSPAQ12200InBlock1", "Pwd", 0, pAccPw);
             xqCSPAQ12200.SetFieldData("CSPAQ12200InBlock1", "BalCreTp", 0, "0");
 
-            return RequestTr(xqCSPAQ12200, out pErrMsg) ? xqCSPAQ12200 : null;
-        }
-
-        /// <summary>
-        /// TR 을 요청하고 응답을 기다린다. ReceiveData 가 오면 true. 거부("00000" 이외의
-        /// ReceiveMessage), 요청 오류, 시간 초과는 false 와 그 메시지.
-        /// </summary>
-        private Boolean RequestTr(XAQueryClass pXaQuery, out String pErrMsg)
-        {
-            Boolean isReceived = false;
-            String recvMsg = null;
-            ManualResetEvent recvEvent = new ManualResetEvent(false);
-
-            _IXAQueryEvents_ReceiveDataEventHandler onData = delegate (string szTrCode)
-            {
-                isReceived = true;
-                recvEvent.Set();
-            };
-            _IXAQueryEvents_ReceiveMessageEventHandler onMessage = delegate (bool bIsSystemError, string nMessageCode, string szMessage)
-            {
-                recvMsg = szMessage;
-                if (bIsSystemError || !"00000".Equals(nMessageCode))
-                {
-                    recvEvent.Set();
-                }
-            };
-
-            pXaQuery.ReceiveData += onData;
-            pXaQuery.ReceiveMessage += onMessage;
-            try
-            {
-                int reqId = pXaQuery.Request(false);
-                if (reqId < 0)
-                {
-                    recvMsg = pXaQuery.GetErrorMessage(reqId);
-                }
-                else if (!recvEvent.WaitOne(TR_WAIT_TIME))
-                {
-                    recvMsg = "증권사 서버의 응답이 없습니다.";
-                }
-            }
-            finally
-            {
-                pXaQuery.ReceiveData -= onData;
-                pXaQuery.ReceiveMessage -= onMessage;
-            }
-
-            pErrMsg = recvMsg;
-            return isReceived;
+            return XaQueryRequest.Request(xqCSPAQ12200, out errCode, out pErrMsg) ? xqCSPAQ12200 : null;
         }
         #endregion
 

@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 
 using XA_DATASETLib;
 
@@ -11,13 +10,6 @@ namespace CybeRex.Order
     {
         // 증권사 코드 (20 : xingAPI 용)
         private const string    SEC_CODE_XINGAPI    = "20";
-        // 증권사 응답 대기 시간 (10초)
-        private const int       XA_REPLY_TIMEOUT    = 10 * 1000;
-
-        private AutoResetEvent  _xaReplyEvent       = new AutoResetEvent (false);
-        private Boolean         _xaReplyIsData      = false;
-        private string          _xaReplyMsgCode     = "";
-        private string          _xaReplyMsg         = "";
 
         /// <summary>
         /// 현물 주문(CSPAT00600)을 넣고 증권사 응답을 기다린다. 접수되면 주문 번호와 상태 "N"으로,
@@ -52,10 +44,14 @@ namespace CybeRex.Order
                 _log.InfoFormat ("매수 주문 요청. 종목 : {0}/{1}, 수량 : {2}, 가격 : {3}, 호가유형 : {4}",
                                  pStockCode, _sigInfo.stockName, pOrderVolume, ordPrice, pHogaType);
 
-                lerr = Request_XaQuery (_xq_CSPAT00600);
-                if (String.IsNullOrEmpty (lerr))
+                string msgCode, msg;
+                if (XaQueryRequest.Request (_xq_CSPAT00600, out msgCode, out msg))
                 {
                     _newOrderInfo.orderNo = _xq_CSPAT00600.GetFieldData ("CSPAT00600OutBlock2", "OrdNo", 0);
+                }
+                else
+                {
+                    lerr = String.Format ("[{0}] {1}", msgCode, msg);
                 }
             }
 
@@ -84,65 +80,6 @@ namespace CybeRex.Order
 
             // 갱신: MainForm으로 해당 신규 주문 건을 전송.
             SEND_OrderInfoToMain (_newOrderInfo);
-        }
-
-        /// <summary>
-        /// 요청 후 증권사 응답을 기다린다. 정상 응답(ReceiveData)이면 빈 문자열, 아니면 오류 내용.
-        /// </summary>
-        private string Request_XaQuery (XAQuery pXaQuery)
-        {
-            pXaQuery.ReceiveData      += new _IXAQueryEvents_ReceiveDataEventHandler (XaQuery_ReceiveData);
-            pXaQuery.ReceiveMessage   += new _IXAQueryEvents_ReceiveMessageEventHandler (XaQuery_ReceiveMessage);
-            try
-            {
-                _xaReplyEvent.Reset ();
-                _xaReplyIsData = false;
-                int nReqId = pXaQuery.Request (false);
-                if (nReqId < 0)
-                {
-                    return String.Format ("증권사 주문 요청 오류 : [{0}] {1}", nReqId, pXaQuery.GetErrorMessage (nReqId));
-                }
-                if (!_xaReplyEvent.WaitOne (XA_REPLY_TIMEOUT))
-                {
-                    return "증권사 주문 응답 시간 초과";
-                }
-                if (!_xaReplyIsData)
-                {
-                    return String.Format ("[{0}] {1}", _xaReplyMsgCode, _xaReplyMsg);
-                }
-            }
-            finally
-            {
-                pXaQuery.ReceiveData      -= new _IXAQueryEvents_ReceiveDataEventHandler (XaQuery_ReceiveData);
-                pXaQuery.ReceiveMessage   -= new _IXAQueryEvents_ReceiveMessageEventHandler (XaQuery_ReceiveMessage);
-            }
-
-            return "";
-        }
-
-        /// <summary>
-        /// 주문 접수 (ReceiveMessage 다음에 수신)
-        /// </summary>
-        private void XaQuery_ReceiveData (string szTrCode)
-        {
-            _xaReplyIsData = true;
-            _xaReplyEvent.Set ();
-        }
-
-        /// <summary>
-        /// 증권사 메시지. 코드 "00000" ~ "00999" 는 정상(ReceiveData 대기), 그 외는 거부.
-        /// </summary>
-        private void XaQuery_ReceiveMessage (bool bIsSystemError, string nMessageCode, string szMessage)
-        {
-            _xaReplyMsgCode = nMessageCode;
-            _xaReplyMsg     = (szMessage ?? "").Trim ();
-
-            int nCode;
-            if (bIsSystemError || !Int32.TryParse (nMessageCode, out nCode) || (nCode >= 1000))
-            {
-                _xaReplyIsData = false;
-                _xaReplyEvent.Set ();
-            }
         }
     }
 }
