@@ -117,7 +117,7 @@ namespace XA_DATASETLib
             }
 
             int id = Interlocked.Increment(ref _lastRequestId) & Int32.MaxValue;
-            ThreadPool.QueueUserWorkItem(state => Answer(trCode, input, userId, bNext));
+            ThreadPool.QueueUserWorkItem(state => Answer(trCode, input, userId));
             _lastError = 0;
             return id;
         }
@@ -179,9 +179,9 @@ namespace XA_DATASETLib
         /// Runs on a thread-pool thread. A handler that throws is reported on stderr and does not
         /// stop the answer (as a COM server ignores a failing sink).
         /// </summary>
-        private void Answer(string trCode, BlockSet input, string userId, bool next)
+        private void Answer(string trCode, BlockSet input, string userId)
         {
-            TrAnswer answer = XingTrs.Process(trCode, input, userId, next);
+            TrAnswer answer = XingTrs.Process(trCode, input, userId);
             lock (_sync)
             {
                 _blocks.ReplaceOutBlocks(answer.Blocks);

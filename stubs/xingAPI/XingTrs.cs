@@ -159,7 +159,7 @@ namespace XingApiStandIn
         /// Answers one request. Never throws: a state file that cannot be read or written becomes
         /// a system error "09001".
         /// </summary>
-        public static TrAnswer Process(string trCode, BlockSet input, string userId, bool next)
+        public static TrAnswer Process(string trCode, BlockSet input, string userId)
         {
             try
             {
@@ -183,11 +183,11 @@ namespace XingApiStandIn
                         case "CSPAT00800":
                             return Cspat00800(state, input, userId);
                         case "t0424":
-                            return T0424(state, input, userId, next);
+                            return T0424(state, input, userId);
                         case "CSPAQ12200":
                             return Cspaq12200(state, input, userId);
                         case "t0425":
-                            return T0425(state, input, userId, next);
+                            return T0425(state, input, userId);
                         default:
                             return TrAnswer.Refusal("01099", "서비스하지 않는 TR입니다: " + trCode);
                     }
@@ -342,14 +342,6 @@ namespace XingApiStandIn
             state.Orders.Add(order);
             TryFill(state, order);
 
-            // IOC ("1") and FOK ("2") orders do not rest: what did not fill at once is cancelled.
-            string cond = input.Get(inBlock, "OrdCndiTpCode", 0);
-            if ((order.Status == Open) && ((cond == "1") || (cond == "2")))
-            {
-                order.Status = Cancelled;
-                order.Remaining = 0;
-            }
-
             TrAnswer answer = TrAnswer.Success((buy ? "매수" : "매도") + " 주문이 완료되었습니다.");
             Echo(input, inBlock, answer.Blocks, "CSPAT00600OutBlock1");
             Dictionary<string, string> row = answer.Blocks.AddRow("CSPAT00600OutBlock2");
@@ -405,7 +397,7 @@ namespace XingApiStandIn
             return answer;
         }
 
-        private static TrAnswer T0424(BrokerState state, BlockSet input, string userId, bool next)
+        private static TrAnswer T0424(BrokerState state, BlockSet input, string userId)
         {
             TrAnswer refusal;
             BrokerAccount account = CheckAccount(state, userId, input.Get("t0424InBlock", "accno", 0),
@@ -426,10 +418,6 @@ namespace XingApiStandIn
                 long bought = holding.Qty * holding.AvgPrice;
                 totalEval += eval;
                 totalBuy += bought;
-                if (next)
-                {
-                    continue;
-                }
 
                 Dictionary<string, string> row = answer.Blocks.AddRow("t0424OutBlock1");
                 row["expcode"] = holding.Code;
@@ -489,10 +477,9 @@ namespace XingApiStandIn
         }
 
         /// <summary>
-        /// Today's orders of the account. Filters as xingAPI names them: expcode (a stock or all),
-        /// chegb ("1" filled, "2" not filled, else all), medosu ("1" sell, "2" buy, else all).
+        /// Today's orders of the account, of one stock (expcode) or all.
         /// </summary>
-        private static TrAnswer T0425(BrokerState state, BlockSet input, string userId, bool next)
+        private static TrAnswer T0425(BrokerState state, BlockSet input, string userId)
         {
             const string inBlock = "t0425InBlock";
             TrAnswer refusal;
@@ -505,15 +492,9 @@ namespace XingApiStandIn
 
             string today = DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
             string code = StockCode(input.Get(inBlock, "expcode", 0));
-            string chegb = input.Get(inBlock, "chegb", 0);
-            string medosu = input.Get(inBlock, "medosu", 0);
             List<BrokerOrder> orders = state.Orders
                 .Where(o => (o.Account == account.Number) && (o.Date == today))
                 .Where(o => (code.Length == 0) || (o.Code == code))
-                .Where(o => (chegb != "1") || (o.FilledQty > 0))
-                .Where(o => (chegb != "2") || (o.Remaining > 0))
-                .Where(o => (medosu != "1") || (o.Side == "sell"))
-                .Where(o => (medosu != "2") || (o.Side == "buy"))
                 .OrderBy(o => o.OrderNo)
                 .ToList();
 
@@ -523,10 +504,6 @@ namespace XingApiStandIn
             total["tcheqty"] = Num(orders.Sum(o => o.FilledQty));
             total["tordrem"] = Num(orders.Sum(o => o.Remaining));
             total["cts_ordno"] = "";
-            if (next)
-            {
-                return answer;
-            }
 
             foreach (BrokerOrder order in orders)
             {
