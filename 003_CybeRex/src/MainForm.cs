@@ -225,6 +225,7 @@ namespace CybeRex
                     MyProductForm myProd = new MyProductForm(usingProdInfo);
                     myProd.StartPosition = FormStartPosition.CenterParent;
                     myProd.ShowDialog();
+                    myProd.Dispose();
                 }
             }
         }
@@ -1122,6 +1123,7 @@ namespace CybeRex
             // blocks until it closes.
             loginTalvafenForm.SEND_StompObjectToCaller += new ToMainStompObjectHandler(this.RECV_StompClientObject);
             loginTalvafenForm.ShowDialog();
+            loginTalvafenForm.Dispose();
         }
 
         public void ProcessTalvafenLogout()
@@ -1195,6 +1197,7 @@ namespace CybeRex
 
             logIntForm.StartPosition = FormStartPosition.CenterParent;
             logIntForm.ShowDialog();
+            logIntForm.Dispose();
         }
 
         public void ProcessEbestLogout()
@@ -1286,6 +1289,7 @@ namespace CybeRex
                     _isForcedTerminate = true;
                     Application.Exit();
                 }
+                prorForm.Dispose();
             });
         }
 
@@ -1315,6 +1319,7 @@ namespace CybeRex
                     _isForcedTerminate = true;
                     Application.Exit();
                 }
+                freeTrialForm.Dispose();
             });
         }
 
@@ -1442,6 +1447,7 @@ namespace CybeRex
             Point activeForm = (ActiveForm ?? this).Location;
             os.Location = new Point(activeForm.X + 200, activeForm.Y + 50);
             os.ShowDialog();
+            os.Dispose();
         }
 
         private void 타임라인ToolStripMenuItem_Click(object sender, EventArgs e)

@@ -82,6 +82,38 @@ namespace CybeRex.Tests
         }
 
         [Fact]
+        public void Login_dialog_is_disposed_when_it_closes_after_its_warning_box()
+        {
+            using (var closer = new DialogCloser((f, text) => DialogResult.OK))
+            {
+                var main = TestApp.NewMainForm();
+                Form dialog = null;
+                closer.Answer = (f, text) =>
+                {
+                    if (!(f is LoginTalvafenForm)) return DialogResult.OK;
+                    dialog = f;
+                    f.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Priv.Get<TextBox>(f, "txtUserPw").Text = "";
+                        Priv.Call(f, "btnLogin_Click", null, EventArgs.Empty);
+                        f.Close();
+                    });
+                    return DialogResult.None;
+                };
+                try
+                {
+                    main.ProcessTalvafenLogin();
+                    Assert.Equal("아이디와 비밀번호를 입력해 주세요.", closer.Seen.Last());
+                    Assert.True(dialog.IsDisposed);
+                }
+                finally
+                {
+                    main.Dispose();
+                }
+            }
+        }
+
+        [Fact]
         public void Login_fills_user_products_settings_orders_and_holdings_and_subscribes_each_product_topic()
         {
             using (var db = new LocalDb())

@@ -88,7 +88,8 @@ namespace CybeRex.Tests
                     String text = TextOf(form);
                     lock (Seen) { Seen.Add(text); }
                     DialogResult result = Answer(form, text);
-                    form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = result; form.Close(); });
+                    // None leaves the window to the test, which acts on it through Answer.
+                    if (result != DialogResult.None) form.BeginInvoke((MethodInvoker)delegate { form.DialogResult = result; form.Close(); });
                 }
             }
         }

@@ -96,6 +96,7 @@ namespace CybeRex.Forms
             loginTalvafenForm.SEND_StompObjectToCaller += new ToMainStompObjectHandler(this.RECV_StompClientObject);
             loginTalvafenForm.StartPosition = FormStartPosition.CenterParent;
             loginTalvafenForm.ShowDialog();
+            loginTalvafenForm.Dispose();
         }
 
         private void btnEbestLogin_Click(object sender, EventArgs e)
@@ -114,6 +115,7 @@ namespace CybeRex.Forms
             loginEBestForm.ToMainEBestSessionObject += new ToMainEBestSessionObjectHandler(this.RECV_EBestSessionObject);
             loginEBestForm.StartPosition = FormStartPosition.CenterParent;
             loginEBestForm.ShowDialog();
+            loginEBestForm.Dispose();
         }
 
         /// <summary>
