@@ -1,4 +1,5 @@
 // Replacement for the outside StompHelper client library: STOMP 1.2 frame writing and reading.
+// The 라씨 server stand-in (stubs/TalvafenServer) compiles this file too.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -11,7 +12,7 @@ namespace StompHelper
     /// </summary>
     internal static class StompFrameWriter
     {
-        public static byte[] Write(string command, IList<KeyValuePair<string, string>> headers, string body)
+        public static byte[] Write(string command, IEnumerable<KeyValuePair<string, string>> headers, string body)
         {
             bool escape = command != "CONNECT" && command != "CONNECTED";
             StringBuilder sb = new StringBuilder();

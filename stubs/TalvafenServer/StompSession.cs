@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Net.WebSockets;
 using System.Text;
 using System.Text.Json;
+using StompHelper;
 
 namespace TalvafenServer
 {
@@ -68,7 +69,7 @@ namespace TalvafenServer
             {
                 while (_socket.State == WebSocketState.Open)
                 {
-                    StompFrame frame = reader.Next();
+                    StompMessage frame = reader.Next();
                     if (frame == null)
                     {
                         WebSocketReceiveResult result = await _socket.ReceiveAsync(new ArraySegment<byte>(buffer), stopping);
@@ -77,7 +78,7 @@ namespace TalvafenServer
                             await CloseAsync();
                             break;
                         }
-                        reader.Append(buffer, result.Count);
+                        reader.Append(buffer, 0, result.Count);
                         continue;
                     }
                     if (!await HandleFrameAsync(frame))
@@ -101,7 +102,7 @@ namespace TalvafenServer
         }
 
         /// <summary>Handles one client frame; false when the session is over.</summary>
-        private async Task<bool> HandleFrameAsync(StompFrame frame)
+        private async Task<bool> HandleFrameAsync(StompMessage frame)
         {
             if (_userId == null)
             {
@@ -109,15 +110,17 @@ namespace TalvafenServer
                 {
                     return await RefuseAsync("Not connected: send CONNECT first.");
                 }
-                string login = frame.Header("login");
-                if (!_relay.CheckLogin(login, frame.Header("passcode")))
+                string login = frame.Headers.GetValueOrDefault("login");
+                if (!_relay.CheckLogin(login, frame.Headers.GetValueOrDefault("passcode")))
                 {
                     _log.LogInformation("Session {No}: login refused for {User}", _sessionNo, login);
                     return await RefuseAsync("아이디 또는 비밀번호가 올바르지 않습니다.");
                 }
                 _userId = login;
-                await SendAsync(new StompFrame("CONNECTED").With("version", "1.2").With("heart-beat", "0,0")
-                    .With("server", "TalvafenServer/1.0").With("user-name", login));
+                await SendAsync("CONNECTED", new Dictionary<string, string>
+                {
+                    { "version", "1.2" }, { "heart-beat", "0,0" }, { "server", "TalvafenServer/1.0" }, { "user-name", login }
+                }, null);
                 _hub.Add(this);
                 _log.LogInformation("Session {No}: {User} signed in", _sessionNo, login);
                 return true;
@@ -126,14 +129,14 @@ namespace TalvafenServer
             switch (frame.Command)
             {
                 case "SUBSCRIBE":
-                    if (frame.Header("id") == null || frame.Header("destination") == null)
+                    if (frame.Headers.GetValueOrDefault("id") == null || frame.Headers.GetValueOrDefault("destination") == null)
                     {
                         return await RefuseAsync("SUBSCRIBE needs id and destination headers.");
                     }
-                    _subscriptions[frame.Header("id")] = frame.Header("destination");
+                    _subscriptions[frame.Headers.GetValueOrDefault("id")] = frame.Headers.GetValueOrDefault("destination");
                     break;
                 case "UNSUBSCRIBE":
-                    _subscriptions.TryRemove(frame.Header("id") ?? "", out _);
+                    _subscriptions.TryRemove(frame.Headers.GetValueOrDefault("id") ?? "", out _);
                     break;
                 case "SEND":
                     await HandleSendAsync(frame);
@@ -150,9 +153,9 @@ namespace TalvafenServer
             return true;
         }
 
-        private async Task HandleSendAsync(StompFrame frame)
+        private async Task HandleSendAsync(StompMessage frame)
         {
-            string destination = frame.Header("destination") ?? "";
+            string destination = frame.Headers.GetValueOrDefault("destination") ?? "";
             if (!destination.StartsWith(UserRequestPrefix, StringComparison.Ordinal))
             {
                 _log.LogInformation("Session {No}: SEND to {Destination} ignored", _sessionNo, destination);
@@ -180,14 +183,15 @@ namespace TalvafenServer
                     continue;
                 }
                 int messageNo = Interlocked.Increment(ref _lastMessageNo);
-                StompFrame message = new StompFrame("MESSAGE")
-                    .With("destination", destination)
-                    .With("subscription", subscription.Key)
-                    .With("message-id", _sessionNo.ToString(CultureInfo.InvariantCulture) + "-" + messageNo.ToString(CultureInfo.InvariantCulture))
-                    .With("content-type", "application/json;charset=UTF-8")
-                    .With("content-length", Encoding.UTF8.GetByteCount(body).ToString(CultureInfo.InvariantCulture));
-                message.Body = body;
-                if (await SendAsync(message))
+                Dictionary<string, string> headers = new Dictionary<string, string>
+                {
+                    { "destination", destination },
+                    { "subscription", subscription.Key },
+                    { "message-id", _sessionNo.ToString(CultureInfo.InvariantCulture) + "-" + messageNo.ToString(CultureInfo.InvariantCulture) },
+                    { "content-type", "application/json;charset=UTF-8" },
+                    { "content-length", Encoding.UTF8.GetByteCount(body).ToString(CultureInfo.InvariantCulture) }
+                };
+                if (await SendAsync("MESSAGE", headers, body))
                 {
                     count++;
                 }
@@ -195,28 +199,26 @@ namespace TalvafenServer
             return count;
         }
 
-        private async Task SendReceiptAsync(StompFrame frame)
+        private async Task SendReceiptAsync(StompMessage frame)
         {
-            string receipt = frame.Header("receipt");
+            string receipt = frame.Headers.GetValueOrDefault("receipt");
             if (receipt != null)
             {
-                await SendAsync(new StompFrame("RECEIPT").With("receipt-id", receipt));
+                await SendAsync("RECEIPT", new Dictionary<string, string> { { "receipt-id", receipt } }, null);
             }
         }
 
         /// <summary>Sends an ERROR frame (message header and body) and closes the socket.</summary>
         private async Task<bool> RefuseAsync(string message)
         {
-            StompFrame error = new StompFrame("ERROR").With("message", message).With("content-type", "text/plain;charset=UTF-8");
-            error.Body = message;
-            await SendAsync(error);
+            await SendAsync("ERROR", new Dictionary<string, string> { { "message", message }, { "content-type", "text/plain;charset=UTF-8" } }, message);
             await CloseAsync();
             return false;
         }
 
-        private async Task<bool> SendAsync(StompFrame frame)
+        private async Task<bool> SendAsync(string command, Dictionary<string, string> headers, string body)
         {
-            byte[] bytes = frame.ToBytes();
+            byte[] bytes = StompFrameWriter.Write(command, headers, body);
             await _sendLock.WaitAsync();
             try
             {
