@@ -155,6 +155,20 @@ namespace CybeRex
             InitializeComponent();
             // Mono는 Load 중에 생성 스레드를 기록하지 않아 수신 Worker의 Invoke가 UI 스레드로 가지 않으므로 핸들을 먼저 생성.
             CreateHandle();
+            // Mono는 최대화된 MDI 자식 화면에 Activated를 처음 한 번만 보내므로, 메뉴로 다시 불러온 화면도 목록을 다시 읽도록 한다.
+            MdiChildActivate += new EventHandler(MainForm_MdiChildActivate);
+        }
+
+        /// <summary>
+        /// 활성화된 MDI 자식 화면의 Activated 이벤트를 발생시킨다.
+        /// </summary>
+        private void MainForm_MdiChildActivate(object sender, EventArgs e)
+        {
+            if (ActiveMdiChild != null)
+            {
+                typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(ActiveMdiChild, new object[] { EventArgs.Empty });
+            }
         }
 
         #region 폼 로드/클로즈 시 수행되는 메소드

@@ -80,37 +80,53 @@ namespace CybeRex.Tests
         }
 
         [Fact]
-        public void MyPage_and_Timeline_show_their_data_and_reread_it_each_time_they_are_brought_back()
+        public void MyPage_Timeline_and_order_list_show_their_data_and_reread_it_each_time_the_menu_brings_them_back()
         {
-            using (new LocalDb())
-            using (var host = new Form { IsMdiContainer = true })
+            using (var db = new LocalDb())
+            using (new DialogCloser((f, text) => DialogResult.Cancel))
             {
-                host.Show();
-                var info = new UserOrderInfo();
-                info.userInfo = new JSON_USR10_01 { userId = "trader", userNick = "트레이더", autoTradeYn = "Y", autoTradeDate = "20240101090500", freeTrialStart = "20240102090000", freeTrialEnd = "20991231235959" };
-                var page = new MyPageForm(info) { MdiParent = host, WindowState = FormWindowState.Maximized };
-                var timeline = new TimelineForm(null) { MdiParent = host, WindowState = FormWindowState.Maximized };
-                page.Show();
-                timeline.Show();
-                page.Activate();
-                Application.DoEvents();
-                Assert.Equal("2024-01-02 ~ 2099-12-31", Priv.Get<TextBox>(page, "txtFreeTrial").Text);
-                Assert.Equal("동의 (2024-01-01)", Priv.Get<TextBox>(page, "txtAutoTrade").Text);
-                Assert.Equal("", Priv.Get<TextBox>(page, "txtUserName").Text);
-                Assert.Equal(0, Priv.Get<DataGridView>(timeline, "dgvSigInfoList").Rows.Count);
+                // Shown with both login dialogs cancelled: MDI screens activate only in a visible main form.
+                MainForm main = TestApp.NewMainForm();
+                main.Show();
+                try
+                {
+                    UserOrderInfo info = MainForm._usrOrderInfo;
+                    info.userInfo = new JSON_USR10_01 { userId = "trader", userNick = "트레이더", autoTradeYn = "Y", autoTradeDate = "20240101090500", freeTrialStart = "20240102090000", freeTrialEnd = "20991231235959" };
+                    Action<String> menu = name => { Priv.Call(main, name + "ToolStripMenuItem_Click", null, EventArgs.Empty); Application.DoEvents(); };
+                    menu("타임라인");
+                    menu("주문체결내역");
+                    menu("마이페이지");
+                    var page = Priv.Get<MyPageForm>(main, "_myPageForm");
+                    DataGridView timeline = Priv.Get<DataGridView>(Priv.Get<TimelineForm>(main, "_sigTimelineForm"), "dgvSigInfoList");
+                    DataGridView orders = Priv.Get<DataGridView>(Priv.Get<OrderListForm>(main, "_orderListForm"), "dgvOrderList");
+                    Assert.Equal("2024-01-02 ~ 2099-12-31", Priv.Get<TextBox>(page, "txtFreeTrial").Text);
+                    Assert.Equal("동의 (2024-01-01)", Priv.Get<TextBox>(page, "txtAutoTrade").Text);
+                    Assert.Equal("", Priv.Get<TextBox>(page, "txtUserName").Text);
+                    int timelineRows = timeline.Rows.Count;
+                    Assert.Equal(0, orders.Rows.Count);
 
-                // Products and timeline rows that come later show when the menu brings each back.
-                info.listUsingProdInfo = new List<JSON_USR20_01> { new JSON_USR20_01 { prodName = "매매의 신", gradeCode = "1050002", startDate = "20240102", endDate = "20991231", remainDays = "27000" } };
-                QueryLocalTable.Insert_LogInOutData("라씨", Consts.Consts.LogInOut.LOG_IN);
-                timeline.Activate();
-                Application.DoEvents();
-                Assert.Equal(1, Priv.Get<DataGridView>(timeline, "dgvSigInfoList").Rows.Count);
-                page.Activate();
-                Application.DoEvents();
-                DataGridView grid = Priv.Get<DataGridView>(page, "dgvProdList");
-                Assert.Equal(1, grid.Rows.Count);
-                Assert.Equal(new object[] { "매매의 신", "프리미엄", "2024-01-02 ~ 2099-12-31", "27000" },
-                    new[] { grid.Rows[0].Cells[0].Value, grid.Rows[0].Cells[1].Value, grid.Rows[0].Cells[2].Value, grid.Rows[0].Cells[3].Value });
+                    // Products, timeline rows and orders that come later show when the menu brings each back.
+                    info.listUsingProdInfo = new List<JSON_USR20_01> { new JSON_USR20_01 { prodName = "매매의 신", gradeCode = "1050002", startDate = "20240102", endDate = "20991231", remainDays = "27000" } };
+                    QueryLocalTable.Insert_LogInOutData("라씨", Consts.Consts.LogInOut.LOG_IN);
+                    using (var conn = new SqLiteUtil(SQLiteConfig.DataFile))
+                    {
+                        conn.OpenConnection();
+                        conn.Insert("user_order_info", new Dictionary<String, String> { { "sig_idx", "IA0000000009" }, { "trade_flag", "B" }, { "order_stat", "N" } });
+                    }
+                    menu("타임라인");
+                    Assert.Equal(timelineRows + 1, timeline.Rows.Count);
+                    menu("주문체결내역");
+                    Assert.Equal(1, orders.Rows.Count);
+                    menu("마이페이지");
+                    DataGridView grid = Priv.Get<DataGridView>(page, "dgvProdList");
+                    Assert.Equal(1, grid.Rows.Count);
+                    Assert.Equal(new object[] { "매매의 신", "프리미엄", "2024-01-02 ~ 2099-12-31", "27000" },
+                        new[] { grid.Rows[0].Cells[0].Value, grid.Rows[0].Cells[1].Value, grid.Rows[0].Cells[2].Value, grid.Rows[0].Cells[3].Value });
+                }
+                finally
+                {
+                    main.Dispose();
+                }
             }
         }
     }

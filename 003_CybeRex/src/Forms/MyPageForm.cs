@@ -32,24 +32,6 @@ namespace CybeRex.Forms
             RefreshMyPage();
         }
 
-        private void MyPageForm_Load(object sender, EventArgs e)
-        {
-            // Under Mono a maximized MDI child holding controls gets Activated only the first time;
-            // the parent's MdiChildActivate comes each time the menu brings it back.
-            if (MdiParent != null)
-            {
-                MdiParent.MdiChildActivate += MdiParent_MdiChildActivate;
-            }
-        }
-
-        private void MdiParent_MdiChildActivate(object sender, EventArgs e)
-        {
-            if (((Form)sender).ActiveMdiChild == this)
-            {
-                RefreshMyPage();
-            }
-        }
-
         /// <summary>
         /// 회원 정보와 이용중인 상품 목록 표시. 값이 없으면(null) 빈 칸.
         /// </summary>
@@ -370,7 +352,6 @@ namespace CybeRex.Forms
             this.Name = "MyPageForm";
             this.Text = "마이 페이지";
             this.Activated += new EventHandler(this.MyPageForm_Activated);
-            this.Load += new EventHandler(this.MyPageForm_Load);
             this.grpUserInfo.ResumeLayout(false);
             this.grpUserInfo.PerformLayout();
             this.grpProdList.ResumeLayout(false);

@@ -54,25 +54,11 @@ namespace CybeRex.Forms
         /// </summary>
         private void SignalTimelineForm_Load(object sender, EventArgs e)
         {
-            // Under Mono a maximized MDI child holding controls gets Activated only the first time;
-            // the parent's MdiChildActivate comes each time the menu brings it back.
-            if (MdiParent != null)
-            {
-                MdiParent.MdiChildActivate += MdiParent_MdiChildActivate;
-            }
             DataGridViewHeaderSetting();
 
             _currentPage = 1;
 
             RefreshDataGridView();
-        }
-
-        private void MdiParent_MdiChildActivate(object sender, EventArgs e)
-        {
-            if (((Form)sender).ActiveMdiChild == this)
-            {
-                RefreshDataGridView();
-            }
         }
         #endregion
 

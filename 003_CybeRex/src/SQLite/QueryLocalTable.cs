@@ -932,7 +932,7 @@ namespace CybeRex.SQLite
                     // Every timeline entry written here is tagged SYS. Only data_div and data_desc
                     // are given, so any other columns take whatever the table supplies.
                     data.Add("data_div", "SYS");
-                    // Any value other than Login is recorded as program stop.
+                    // Any value other than LOG_IN is recorded as program stop.
                     if (logIn == Consts.Consts.LogInOut.LOG_IN)
                     {
                         data.Add("data_desc", "라씨 자동매매 프로그램 시작");
