@@ -45,6 +45,23 @@ namespace CybeRex.Tests
         }
 
         [Fact]
+        public void Signal_list_paging_stays_on_page_1_of_an_empty_table_and_shows_rows_stored_later()
+        {
+            using (var db = new LocalDb())
+            {
+                var screen = new SignalListForm(null);
+                screen.Show();
+                Priv.Call(screen, "ToolStripButtonClick", Priv.Get<ToolStripButton>(screen, "btnForward"), EventArgs.Empty);
+                Assert.Equal(1, Priv.Get<int>(screen, "_currentPage"));
+
+                db.Query("INSERT INTO signal_issue (sig_idx, issue_date, stock_code, trade_flag) VALUES ('P1', '" + DateTime.Now.ToString("yyyyMMddHHmmss") + "', '005930', 'B')");
+                screen.RefreshButtonClickEvent();
+                Assert.Equal(1, Priv.Get<DataGridView>(screen, "dgvSignalList").Rows.Count);
+                screen.Close();
+            }
+        }
+
+        [Fact]
         public void Signal_list_asks_the_server_when_empty_warns_when_logged_out_and_its_refresh_keeps_stored_flags()
         {
             using (var db = new LocalDb())

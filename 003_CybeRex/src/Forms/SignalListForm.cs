@@ -244,12 +244,13 @@ namespace CybeRex.Forms {
                     this._currentPage = Convert.ToInt32(btn.Text, CultureInfo.InvariantCulture);
                 }
                 // Clamping keeps _currentPage within 1.._totPagesCount when an arrow click or a
-                // stale button text steps past either end.
+                // stale button text steps past either end. The upper bound goes first, so with 0
+                // pages the page still ends at 1.
+                if (this._currentPage > this._totPagesCount) {
+                    this._currentPage = this._totPagesCount;
+                }
                 if (this._currentPage < 1) {
                     this._currentPage = 1;
-                }
-                else if (this._currentPage > this._totPagesCount) {
-                    this._currentPage = this._totPagesCount;
                 }
                 // The rows are rebound before the buttons are redrawn. Both steps read the clamped
                 // _currentPage.
