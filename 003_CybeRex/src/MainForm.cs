@@ -771,14 +771,15 @@ namespace CybeRex
         /// <param name="e"></param>
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // An exception thrown inside ProcessTalvafenMessage ends up in e.Error. It is discarded
-            // here without logging, and the next message is still processed.
+            // An exception thrown inside ProcessTalvafenMessage ends up in e.Error. It is logged
+            // here, and the next message is still processed.
             if (e.Cancelled == true)
             {
                 return;
             }
             else if (e.Error != null)
             {
+                _log.ErrorFormat("Exception : {0}", e.Error.Message);
                 return;
             }
         }
@@ -884,6 +885,7 @@ namespace CybeRex
                             String eMsg = "회원 정보 조회시 오류가 발생하였습니다.\n회원정보를 확인하거나 프로그램을 재기동하시기 바랍니다.";
                             MessageBox.Show(new Form { TopMost = true }, "[사용자 정보 조회] " + eMsg, "라씨 자동매매");
                             Application.Exit();
+                            break;
                         }
 
                         // 이용(결제)상품 개수 확인.
@@ -1340,10 +1342,10 @@ namespace CybeRex
         private void 로그인ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // 인증정보관리 화면 호출.
-            if (_loginMgrForm == null)
+            if ((_loginMgrForm == null) || _loginMgrForm.IsDisposed)
             {
-                // Each view is created on first use and kept, which is why callbacks check these
-                // fields for null.
+                // Each view is created on first use and kept until it is closed, which is why
+                // callbacks check these fields for null.
                 _loginMgrForm = new LoginManageForm();
             }
 
@@ -1399,7 +1401,7 @@ namespace CybeRex
             }
 
             // 주문/체결 내역 화면 호출.
-            if (_orderListForm == null)
+            if ((_orderListForm == null) || _orderListForm.IsDisposed)
             {
                 _orderListForm = new OrderListForm();
             }
@@ -1423,7 +1425,7 @@ namespace CybeRex
             }
 
             // 시그널 발생 내역 화면 호출.
-            if (_sigListForm == null)
+            if ((_sigListForm == null) || _sigListForm.IsDisposed)
             {
                 _sigListForm = new SignalListForm(_stompClient);
             }
@@ -1472,7 +1474,7 @@ namespace CybeRex
             }
 
             // 시그널 타임라인 화면 호출.
-            if (_sigTimelineForm == null)
+            if ((_sigTimelineForm == null) || _sigTimelineForm.IsDisposed)
             {
                 _sigTimelineForm = new TimelineForm(_stompClient);
             }
@@ -1538,7 +1540,7 @@ namespace CybeRex
                 return;
             }
             // 마이 페이지 화면 호출.
-            if (_myPageForm == null)
+            if ((_myPageForm == null) || _myPageForm.IsDisposed)
             {
                 _myPageForm = new MyPageForm(_usrOrderInfo);
             }

@@ -40,6 +40,13 @@ namespace CybeRex.Tests
                 Assert.Equal("로그인", text("btnTalvafenLogin"));
                 Assert.Equal("로그아웃 상태", text("lblEbestStatus"));
                 Assert.Equal("로그인", text("btnEbestLogin"));
+
+                // Closed (Ctrl+F4 closes an MDI child even without its control box), the menu opens it again.
+                screen.Close();
+                Priv.Call(main, "로그인ToolStripMenuItem_Click", null, EventArgs.Empty);
+                screen = Priv.Get<LoginManageForm>(main, "_loginMgrForm");
+                Assert.False(screen.IsDisposed);
+                Assert.Equal("로그아웃 상태", text("lblTalvafenStatus"));
             }
         }
     }

@@ -149,6 +149,13 @@ namespace CybeRex.Tests
                     TestServer.PostSignals("[{\"prodCode\":\"0999001\",\"stockCode\":\"005930\",\"stockName\":\"삼성전자\",\"tradeFlag\":\"B\",\"tradePrice\":\"70000\"}]");
                     Assert.True(DialogCloser.WaitFor(() => col("SELECT prod_code c FROM signal_issue").Contains("0999001")));
                     Assert.Empty(closer.Seen);
+
+                    // A reply that fails while it is processed on the worker is logged.
+                    var appender = new log4net.Appender.MemoryAppender();
+                    log4net.Config.BasicConfigurator.Configure(appender);
+                    main.ProcessReceivedStompMessage(new StompMessage("MESSAGE", null, "{\"trCode\":\"USR20_RR01\",\"retCode\":\"0000\",\"retData\":\"[\"}"));
+                    Assert.True(DialogCloser.WaitFor(() => appender.GetEvents().Any(e => e.Level == log4net.Core.Level.Error && e.LoggerName == typeof(MainForm).FullName)));
+                    ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root.RemoveAppender(appender);
                 }
                 finally
                 {
