@@ -172,6 +172,10 @@ namespace CybeRex.Tests
                 Assert.StartsWith("종목당 최대 매수 가능 금액 초과", check(Settings(), Signal("C3", "B", "005930", "70000")));
                 Assert.Contains("매수 가능 수량 오류", check(Settings(), Signal("C4", "B", "000660", "3000000")));
                 Assert.StartsWith("[시그널 유효 시간 초과]", check(Settings(), Signal("C5", "B", "000660", "70000", DateTime.Now.AddMinutes(-30))));
+                // An issue date in another layout cannot be aged, so the signal is refused, not bought.
+                SignalInfo otherLayout = Signal("C7", "B", "000660", "70000");
+                otherLayout.issueDate = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+                Assert.StartsWith("[시그널 유효 시간 확인 오류]", check(Settings(), otherLayout));
                 Assert.Equal("", check(Settings(), Signal("C6", "B", "000660", "70000")));
                 MainForm._secRealDateTime = default(DateTime);
             }

@@ -198,7 +198,7 @@ namespace CybeRex.Order
             //
             // 종목당 매수 가능 금액 = 매수 가능 총금액 / 매수 가능 종목 수
             //
-            long lstockBuyableMoney = Convert.ToInt32(ordSetInfo.buyMaxAmount) / Convert.ToInt32(ordSetInfo.buyMaxStock) ;
+            long lstockBuyableMoney = Convert.ToInt64(ordSetInfo.buyMaxAmount) / Convert.ToInt32(ordSetInfo.buyMaxStock) ;
 
             _log.DebugFormat ("종목당 매수 가능 금액 : {0:n0}", lstockBuyableMoney);
 
@@ -260,10 +260,10 @@ namespace CybeRex.Order
 
                 _log.DebugFormat("기존 관리 종목({0})의 매수 가능한 잔액 : {1:n0}", _sigInfo.stockCode, lcurBuyableMoney);
 
-                // The check uses >=, so a remainder that exactly equals one share price is still
-                // refused. For example, with 3,333,333 per stock and 3,000,000 held, a price of
-                // 333,333 is refused.
-                if ((lcurBuyTotMoney + Convert.ToInt32(_sigInfo.tradePrice)) >= lstockBuyableMoney)
+                // The check uses >, so a remainder that exactly equals one share price may still
+                // be bought. For example, with 3,333,333 per stock and 3,000,000 held, a price of
+                // 333,333 is allowed.
+                if ((lcurBuyTotMoney + Convert.ToInt32(_sigInfo.tradePrice)) > lstockBuyableMoney)
                 { 
                     // 이번에 매수하는 가격이 일정 금액(설정값 : stockBuyableMoney)이 초과되는 경우 체크
                     lerr = String.Format ("종목당 최대 매수 가능 금액 초과. 설정값 : {0:n0}, 현재 : {1:n0}, 잔액 : {2:n0}, 주가 : {3:n0}",
@@ -322,7 +322,7 @@ namespace CybeRex.Order
                 int iSigValidTime = Convert.ToInt32 (pSigValidTime);
 
                 // issueDate must match yyyyMMddHHmmss exactly. If parsing fails, the catch returns
-                // empty, so the signal is treated as valid.
+                // an error, so the signal is refused.
                 DateTime    sigIssueDate    = System.DateTime.ParseExact (pSigInfo.issueDate, "yyyyMMddHHmmss", null);
                 TimeSpan    sigWaitingTime  = MainForm._secRealDateTime - sigIssueDate;
 
@@ -343,6 +343,7 @@ namespace CybeRex.Order
             catch (Exception e)
             {
                 _log.ErrorFormat ("Exception : {0}", e.Message);
+                lerr = String.Format ("[시그널 유효 시간 확인 오류] 설정값 : {0}, 매수 신호 발생 일시 : {1}", pSigValidTime, pSigInfo.issueDate);
             }
 
             return lerr;
