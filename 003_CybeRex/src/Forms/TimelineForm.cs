@@ -126,8 +126,12 @@ namespace CybeRex.Forms
 
             // Pages are rounded up. For example, 41 rows give 3 pages and 0 rows give 0 pages.
             // _currentPage is not reset here, so reactivating the window keeps the page the user
-            // was on.
+            // was on, or the last page when there are fewer pages now.
             _totPagesCount = Convert.ToInt32(Math.Ceiling(_signalBaseList.Count * 1.0 / _totPageRows));
+            if (_currentPage > _totPagesCount)
+            {
+                _currentPage = Math.Max(_totPagesCount, 1);
+            }
 
             // 페이징처리 UI 그리기
             RefreshGridPagination();

@@ -21,6 +21,7 @@ namespace CybeRex.Functions
 
             // Sha256으로 Hash 계산
             byte[] byteResult = Sha256.ComputeHash(bytes_Str);
+            Sha256.Dispose();
 
             // Hash 값 출력
             return eToHexString(byteResult);

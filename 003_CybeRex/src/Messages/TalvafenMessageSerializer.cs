@@ -29,9 +29,9 @@ namespace CybeRex.Messages
 
             while (!String.IsNullOrEmpty(line))
             {
-                // Only lines with exactly one colon are kept, so a value containing ':' (such as a
-                // time) is dropped.
-                string[] header = line.Split(':');
+                // Only the first colon separates the name, so a value containing ':' (such as a
+                // time) is kept whole.
+                string[] header = line.Split(new char[] { ':' }, 2);
 
                 if (header.Length == 2)
                 {

@@ -113,10 +113,9 @@ namespace CybeRex.SQLite
                     DataTable dt = conn.GetDataTable(sb.ToString());
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        // A NULL trade_flag makes this cast throw. The catch then returns only the
-                        // rows already read, with no sign that the list is partial.
-                        string resultTradeFlag = (string)dt.Rows[i]["trade_flag"];
-                        // Any value other than B, including an empty string, is shown as a sell.
+                        string resultTradeFlag = DBUtil.ReadString(dt.Rows[i], "trade_flag");
+                        // Any value other than B, including NULL or an empty string, is shown as a
+                        // sell.
                         if ("B".Equals(resultTradeFlag))
                         {
                             resultTradeFlag = "매수";
@@ -743,7 +742,7 @@ namespace CybeRex.SQLite
                     int orderCount = dt.Rows.Count;
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        string resultTradeFlag = (string)dt.Rows[i]["trade_flag"];
+                        string resultTradeFlag = DBUtil.ReadString(dt.Rows[i], "trade_flag");
                         if ("B".Equals(resultTradeFlag))
                         {
                             resultTradeFlag = "매수";
@@ -792,7 +791,7 @@ namespace CybeRex.SQLite
         //================================================================================================
         public static OrderInfo Select_USER_ORDER_INFO_ByOrderNo(String pOrderNo)
         {
-            OrderInfo newOrderInfo = new OrderInfo();
+            OrderInfo newOrderInfo = null;
             try
             {
                 using (var conn = new SqLiteUtil(SQLiteConfig.DataFile))
@@ -809,8 +808,7 @@ namespace CybeRex.SQLite
                         sb.Append(" WHERE order_no = '").Append(EscapeSqlValue(pOrderNo)).Append("'");
                     }
                     DataTable dt = conn.GetDataTable(sb.ToString());
-                    // No match returns null. An exception returns an empty OrderInfo, so callers
-                    // cannot read a missing order and a database failure the same way.
+                    // No match returns null, and so does an exception.
                     if (dt.Rows.Count < 1)
                     {
                         return null;
@@ -820,7 +818,7 @@ namespace CybeRex.SQLite
                     // and the last row returned wins. idxNo then ends at 1.
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        string resultTradeFlag = (string)dt.Rows[i]["trade_flag"];
+                        string resultTradeFlag = DBUtil.ReadString(dt.Rows[i], "trade_flag");
                         if ("B".Equals(resultTradeFlag))
                         {
                             resultTradeFlag = "매수";

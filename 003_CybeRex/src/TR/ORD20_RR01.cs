@@ -79,6 +79,8 @@ namespace CybeRex.TR
                 using (SqLiteUtil mDbAccess = new SqLiteUtil(SQLiteConfig.DataFile))
                 {
                     mDbAccess.OpenConnection();
+                    // 삭제와 입력을 한 트랜잭션으로 처리 (오류 시 COMMIT 전에 연결이 닫혀 기존 내역 유지).
+                    mDbAccess.ExecuteNonQuery("BEGIN");
                     StringBuilder sbSQL = new StringBuilder();
                     sbSQL.Clear();
 
@@ -109,6 +111,7 @@ namespace CybeRex.TR
                         mDbAccess.Insert(tableName, dic);
                     }
 
+                    mDbAccess.ExecuteNonQuery("COMMIT");
                     mDbAccess.CloseConnection();
                 }
             }

@@ -53,10 +53,11 @@ namespace CybeRex.TR
             
             List<JSON_USR20_01> listUsr = null;
 
-            // retData of "null" gives a null list, and the foreach below then throws a
-            // NullReferenceException.
+            // retData of "null" gives a null list, which is returned as no products.
             listUsr = JsonConvert.DeserializeObject<List<JSON_USR20_01>>(_talvafenMsg.retData, new JsonSerializerSettings { TraceWriter = traceWriter });
             _log.Debug(traceWriter);
+
+            if (listUsr == null) return null;
 
             foreach (var item in listUsr)
             {
