@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SQLite;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 
@@ -418,9 +419,9 @@ namespace CybeRex.SQLite
                         mngStock.holdingVolume = String.Format("{0:n0}", DBUtil.ReadStringToInt(dt.Rows[i], "holding_vol"));
                         mngStock.evalAmt = String.Format("{0:n0}", DBUtil.ReadStringToInt(dt.Rows[i], "eval_amt"));
                         mngStock.profitAmt = String.Format("{0:n0}", DBUtil.ReadStringToInt(dt.Rows[i], "profit_amt"));
-                        // A composite format applied to a string argument ignores the numeric
-                        // pattern, so profit_rate keeps its stored text.
-                        mngStock.profitRate = String.Format("{0:0.##}", DBUtil.ReadString(dt.Rows[i], "profit_rate"));
+                        // The stored rate text is read as a number so that it is rounded to two
+                        // decimals, for example "12.50" becomes "12.5".
+                        mngStock.profitRate = String.Format("{0:0.##}", Convert.ToDecimal(DBUtil.ReadString(dt.Rows[i], "profit_rate"), CultureInfo.InvariantCulture));
                         mngStock.buyDate = buyDateStr;
                         mngStock.holdingPeriod = String.Format("{0:n0}", holdingDateGap);
 
