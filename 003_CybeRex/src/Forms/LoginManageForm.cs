@@ -43,19 +43,7 @@ namespace CybeRex.Forms
         public void Toggle_TalvafenLogingButtonStatus(String pUserId)
         {
             _talvafenUserId = pUserId;
-
-            if (pUserId != null)
-            {
-                lblTalvafenStatus.Text = String.Format("로그인 상태 (ID : {0})", pUserId);
-                lblTalvafenStatus.ForeColor = Color.Blue;
-                btnTalvafenLogin.Text = "로그아웃";
-            }
-            else
-            {
-                lblTalvafenStatus.Text = "로그아웃 상태";
-                lblTalvafenStatus.ForeColor = Color.Red;
-                btnTalvafenLogin.Text = "로그인";
-            }
+            ShowLoginStatus(lblTalvafenStatus, btnTalvafenLogin, pUserId);
         }
 
         /// <summary>
@@ -65,18 +53,25 @@ namespace CybeRex.Forms
         public void Toggle_EbestLogingButtonStatus(String pUserId)
         {
             _ebestUserId = pUserId;
+            ShowLoginStatus(lblEbestStatus, btnEbestLogin, pUserId);
+        }
 
+        /// <summary>
+        /// 로그인 상태 표시 및 버튼 Toggle (pUserId가 null이면 로그아웃 상태)
+        /// </summary>
+        private static void ShowLoginStatus(Label pStatusLabel, Button pLoginButton, String pUserId)
+        {
             if (pUserId != null)
             {
-                lblEbestStatus.Text = String.Format("로그인 상태 (ID : {0})", pUserId);
-                lblEbestStatus.ForeColor = Color.Blue;
-                btnEbestLogin.Text = "로그아웃";
+                pStatusLabel.Text = String.Format("로그인 상태 (ID : {0})", pUserId);
+                pStatusLabel.ForeColor = Color.Blue;
+                pLoginButton.Text = "로그아웃";
             }
             else
             {
-                lblEbestStatus.Text = "로그아웃 상태";
-                lblEbestStatus.ForeColor = Color.Red;
-                btnEbestLogin.Text = "로그인";
+                pStatusLabel.Text = "로그아웃 상태";
+                pStatusLabel.ForeColor = Color.Red;
+                pLoginButton.Text = "로그인";
             }
         }
 

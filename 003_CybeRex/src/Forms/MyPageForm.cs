@@ -97,7 +97,10 @@ namespace CybeRex.Forms
             return pDate ?? String.Empty;
         }
 
-        private static String ToPeriodText(String pStart, String pEnd)
+        /// <summary>
+        /// 이용 기간 "시작일 ~ 종료일" (이용중인 상품 안내 화면도 사용).
+        /// </summary>
+        internal static String ToPeriodText(String pStart, String pEnd)
         {
             if (String.IsNullOrEmpty(pStart) && String.IsNullOrEmpty(pEnd))
             {

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Globalization;
 using System.Windows.Forms;
 
 using CybeRex.Json.User;
@@ -19,21 +18,8 @@ namespace CybeRex.Forms
             InitializeComponent();
 
             txtProdName.Text = pUsingProdInfo.prodName;
-            txtPeriod.Text = String.Format("{0} ~ {1}", FormatDate(pUsingProdInfo.startDate), FormatDate(pUsingProdInfo.endDate));
+            txtPeriod.Text = MyPageForm.ToPeriodText(pUsingProdInfo.startDate, pUsingProdInfo.endDate);
             txtRemainDays.Text = String.Format("{0} 일", pUsingProdInfo.remainDays);
-        }
-
-        /// <summary>
-        /// yyyyMMdd 일자를 yyyy-MM-dd로 표시. 형식이 다르면 그대로 표시.
-        /// </summary>
-        private static String FormatDate(String pDate)
-        {
-            DateTime date;
-            if (DateTime.TryParseExact(pDate, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
-            {
-                return date.ToString("yyyy-MM-dd");
-            }
-            return pDate;
         }
 
         private void btnConfirm_Click(object sender, EventArgs e)
