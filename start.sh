@@ -3,7 +3,7 @@
 # program's settings name), on $DISPLAY or, when there is none, under Xvfb :99.
 set -u
 cd "$(dirname "$0")"
-dotnet build 003_CybeRex/CybeRex.csproj -nologo -v q || exit 1
+dotnet build CybeRex/CybeRex.csproj -nologo -v q || exit 1
 dotnet build stubs/TalvafenServer/TalvafenServer.csproj -nologo -v q || exit 1
 mkdir -p Data
 pids=""
@@ -16,4 +16,4 @@ dotnet stubs/TalvafenServer/bin/Debug/net10.0/TalvafenServer.dll --urls http://1
 pids="$pids $!"
 trap 'kill $pids 2>/dev/null' EXIT
 for i in $(seq 100); do curl -s -o /dev/null http://127.0.0.1:18181/ && break; sleep 0.2; done
-MONO_IOMAP=all mono 003_CybeRex/bin/Debug/net48/CybeRex.exe
+MONO_IOMAP=all mono CybeRex/bin/Debug/net48/CybeRex.exe
