@@ -1208,12 +1208,12 @@ namespace CybeRex
             _log.Info("이베스트 서버 로그인 수행");
 
             // The dialog hands the session back through RECV_EBestSessionObject.
-            LoginEBestForm logIntForm = new LoginEBestForm();
-            logIntForm.ToMainEBestSessionObject += new ToMainEBestSessionObjectHandler(this.RECV_EBestSessionObject);
+            LoginEBestForm loginEBestForm = new LoginEBestForm();
+            loginEBestForm.ToMainEBestSessionObject += new ToMainEBestSessionObjectHandler(this.RECV_EBestSessionObject);
 
-            logIntForm.StartPosition = FormStartPosition.CenterParent;
-            logIntForm.ShowDialog();
-            logIntForm.Dispose();
+            loginEBestForm.StartPosition = FormStartPosition.CenterParent;
+            loginEBestForm.ShowDialog();
+            loginEBestForm.Dispose();
         }
 
         public void ProcessEbestLogout()
@@ -1291,8 +1291,8 @@ namespace CybeRex
             }
 
             // The consent form sends its result through the current client.
-            PriorConsentForm prorForm = new PriorConsentForm(_stompClient);
-            prorForm.StartPosition = FormStartPosition.CenterParent;
+            PriorConsentForm priorConsentForm = new PriorConsentForm(_stompClient);
+            priorConsentForm.StartPosition = FormStartPosition.CenterParent;
 
             // The dialog must run on the UI thread, while this method is reached from a message
             // worker. Any answer other than Yes exits the application.
@@ -1300,12 +1300,12 @@ namespace CybeRex
             {
                 // runs on UI thread
                 // Display a Dialog Box.
-                if (prorForm.ShowDialog() != DialogResult.Yes)
+                if (priorConsentForm.ShowDialog() != DialogResult.Yes)
                 {
                     _isForcedTerminate = true;
                     Application.Exit();
                 }
-                prorForm.Dispose();
+                priorConsentForm.Dispose();
             });
         }
 
@@ -1460,8 +1460,8 @@ namespace CybeRex
             os.StartPosition = FormStartPosition.Manual;
             // The settings dialog opens offset by 200 and 50 px from the currently active form
             // (the main form when none is active, as under Mono without a window manager).
-            Point activeForm = (ActiveForm ?? this).Location;
-            os.Location = new Point(activeForm.X + 200, activeForm.Y + 50);
+            Point activeFormLocation = (ActiveForm ?? this).Location;
+            os.Location = new Point(activeFormLocation.X + 200, activeFormLocation.Y + 50);
             os.ShowDialog();
             os.Dispose();
         }
@@ -1944,15 +1944,14 @@ namespace CybeRex
         }
 
         /// <summary>
-        /// The parameter hides the static field of the same name, so _usrOrderInfo here is the
-        /// argument. Each signal's failure is logged and does not stop the remaining signals.
+        /// Each signal's failure is logged and does not stop the remaining signals.
         /// </summary>
-        private void DO_AutoTrading_BUY(UserOrderInfo _usrOrderInfo, SignalInfo sigInfo)
+        private void DO_AutoTrading_BUY(UserOrderInfo usrOrderInfo, SignalInfo sigInfo)
         {
             // 자동 매수 주문 처리.
             try
             {
-                BuyStock bs = new BuyStock(_usrOrderInfo, sigInfo);
+                BuyStock bs = new BuyStock(usrOrderInfo, sigInfo);
                 bs.SEND_OrderInfoToMain += new ToMainOrderInfoObjectHandler(this.RECV_OrderInfoObject);
 
                 bs.Do_Buy_Stock();
@@ -1963,7 +1962,7 @@ namespace CybeRex
             }
         }
 
-        private void DO_AutoTrading_SELL(UserOrderInfo _usrOrderInfo, SignalInfo sigInfo)
+        private void DO_AutoTrading_SELL(UserOrderInfo usrOrderInfo, SignalInfo sigInfo)
         {
             // 자동 매도 주문 처리.
             try
@@ -1997,7 +1996,7 @@ namespace CybeRex
                     return;
                 }
 
-                SellStock ss = new SellStock(_usrOrderInfo, sigInfo);
+                SellStock ss = new SellStock(usrOrderInfo, sigInfo);
                 ss.SEND_OrderInfoToMain += new ToMainOrderInfoObjectHandler(this.RECV_OrderInfoObject);
                 ss.Do_Sell_Stock(msInfo);
             }

@@ -182,24 +182,24 @@ namespace CybeRex.Forms {
                         signalInfo.logicCode = dt.Rows[ix].ReadString("logic_code");
                         signalInfo.stockCode = dt.Rows[ix].ReadString("stock_code");
                         signalInfo.stockName = dt.Rows[ix].ReadString("stock_name");
-                        String isTarget = dt.Rows[ix].ReadString("is_target");
+                        String flagYn = dt.Rows[ix].ReadString("is_target");
                         // The three flags share one rule: null, empty or "N" means false, and any
                         // other value means true.
-                        if (string.IsNullOrEmpty(isTarget) || "N".Equals(isTarget)) {
+                        if (string.IsNullOrEmpty(flagYn) || "N".Equals(flagYn)) {
                             signalInfo.isTarget = false;
                         }
                         else {
                             signalInfo.isTarget = true;
                         }
-                        isTarget = dt.Rows[ix].ReadString("is_processed");
-                        if (string.IsNullOrEmpty(isTarget) || "N".Equals(isTarget)) {
+                        flagYn = dt.Rows[ix].ReadString("is_processed");
+                        if (string.IsNullOrEmpty(flagYn) || "N".Equals(flagYn)) {
                             signalInfo.isProcessed = false;
                         }
                         else {
                             signalInfo.isProcessed = true;
                         }
-                        isTarget = dt.Rows[ix].ReadString("is_error");
-                        if (string.IsNullOrEmpty(isTarget) || "N".Equals(isTarget)) {
+                        flagYn = dt.Rows[ix].ReadString("is_error");
+                        if (string.IsNullOrEmpty(flagYn) || "N".Equals(flagYn)) {
                             signalInfo.isError = false;
                         }
                         else {
@@ -409,9 +409,9 @@ namespace CybeRex.Forms {
                 { "pageNo", Convert.ToString(pPageNo) },
                 { "pageItemSize", Convert.ToString(pItemSize) },
             };
-            TalvafenMessage rtsMesg = ComposeTalvafenMessage.ComposeTalvafenMsg("SIG20_RR01", bodyValues);
-            _log.InfoFormat("[{0}] - 시그널 목록 조회 : {1}", "SIG20_RR01", rtsMesg.retData);
-            this._stompClient.Send("/app/user/SIG20_RR01", rtsMesg);
+            TalvafenMessage talvafenMsg = ComposeTalvafenMessage.ComposeTalvafenMsg("SIG20_RR01", bodyValues);
+            _log.InfoFormat("[{0}] - 시그널 목록 조회 : {1}", "SIG20_RR01", talvafenMsg.retData);
+            this._stompClient.Send("/app/user/SIG20_RR01", talvafenMsg);
         }
         private void btnRefresh_Click(object sender, EventArgs e) {
             // 화면을 연 뒤 다시 로그인했으면 새 클라이언트로 요청한다.

@@ -150,16 +150,16 @@ namespace CybeRex.Forms
                 {
                     sqliteCon.OpenConnection();
 
-                    string selCommand = "siginfo_timeline";
+                    string tableName = "siginfo_timeline";
 
-                    StringBuilder sbWhere = new StringBuilder();
-                    sbWhere.Append("SELECT * FROM ").Append(selCommand);
+                    StringBuilder sbQuery = new StringBuilder();
+                    sbQuery.Append("SELECT * FROM ").Append(tableName);
                     // Matches the first ten characters of reg_date against the local date in
                     // yyyy-MM-dd form.
-                    sbWhere.Append(" WHERE SUBSTR(reg_date,1,10) = '").Append(DateTime.Now.ToString("yyyy-MM-dd")).Append("'");
-                    sbWhere.Append(" ORDER BY reg_date DESC ");
+                    sbQuery.Append(" WHERE SUBSTR(reg_date,1,10) = '").Append(DateTime.Now.ToString("yyyy-MM-dd")).Append("'");
+                    sbQuery.Append(" ORDER BY reg_date DESC ");
 
-                    DataTable dtData = sqliteCon.GetDataTable(sbWhere.ToString());
+                    DataTable dtData = sqliteCon.GetDataTable(sbQuery.ToString());
 
                     // Numbering counts down from the row count, so the newest row gets the highest
                     // number. For example, 3 rows are numbered 3, 2, 1.
@@ -332,19 +332,19 @@ namespace CybeRex.Forms
                 SetVisibleToolStripButton(item.Name, true);
             }
 
-            for (int listIdx = firstPageNo; listIdx < firstPageNo + 5; listIdx++)
+            for (int pageNo = firstPageNo; pageNo < firstPageNo + 5; pageNo++)
             {
-                int idx = listIdx - firstPageNo;
+                int idx = pageNo - firstPageNo;
                 // Buttons past the last page are hidden. For example, with 3 pages, buttons 4 and
                 // 5 are hidden.
-                if (listIdx > _totPagesCount)
+                if (pageNo > _totPagesCount)
                 {
                     SetVisibleToolStripButton(toolStripBtnArray[idx].Name, false);
                     continue;
                 }
 
-                toolStripBtnArray[idx].Text = listIdx.ToString(CultureInfo.InvariantCulture);
-                if (listIdx == _currentPage)
+                toolStripBtnArray[idx].Text = pageNo.ToString(CultureInfo.InvariantCulture);
+                if (pageNo == _currentPage)
                 {
                     SetColorToolStripButton(toolStripBtnArray[idx].Name, Color.Black, Color.White);
                 }

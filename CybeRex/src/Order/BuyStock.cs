@@ -203,13 +203,13 @@ namespace CybeRex.Order
             _log.DebugFormat ("종목당 매수 가능 금액 : {0:n0}", lstockBuyableMoney);
 
             // 사용자 관리 종목들 중에서 현재 요청된 매수 신호의 종목이 있는지 체크
-            ManagedStock    mySig = null;
+            ManagedStock    myStock = null;
             foreach (ManagedStock stk in userMgrStockList)
             {
                 if (_sigInfo.stockCode.Equals (stk.stockCode))
                 {
                     // 해당 매수 신호의 종목이 이전에 매수한 이력이 있으면
-                    mySig = stk;
+                    myStock = stk;
                     break;
                 }
             }
@@ -218,7 +218,7 @@ namespace CybeRex.Order
             // [신규 종목]
             // 현재매수하고자하는 종목이 신규 종목이면
             //
-            if (mySig == null)
+            if (myStock == null)
             {
                 // 주문 가능 수량 = 종목당 매수 가능 금액 / 신호 매수가 
                 int  totBuyableQty = (int)(Math.Floor (((double)lstockBuyableMoney / (double)Convert.ToInt32(_sigInfo.tradePrice))));
@@ -241,7 +241,7 @@ namespace CybeRex.Order
 
                 // The existing holding is valued at the signal price, not at its purchase cost.
                 // The cast to long stops the product from overflowing int.
-                lcurBuyTotMoney     = (long)Convert.ToInt32(mySig.holdingVolume) * Convert.ToInt32(_sigInfo.tradePrice);          
+                lcurBuyTotMoney     = (long)Convert.ToInt32(myStock.holdingVolume) * Convert.ToInt32(_sigInfo.tradePrice);          
                 _log.DebugFormat ("기존 관리 종목({0})의 현재 총금액 : {1:n0}", _sigInfo.stockCode, lcurBuyTotMoney);
 
                 if (lcurBuyTotMoney >= lstockBuyableMoney)

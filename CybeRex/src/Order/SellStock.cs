@@ -152,19 +152,19 @@ namespace CybeRex.Order
 
                 // 사용자 관리 종목들 중에서 현재 요청된 매도 신호의 종목이 보유중인지 체크
                 // 신호의 종목이 보유중이면 전량 매도
-                ManagedStock mySig = null;
+                ManagedStock myStock = null;
                 foreach (ManagedStock stk in userMgrStockList)
                 {
                     // The match needs both prodCode and stockCode, while the buy path matches on
                     // stockCode only.
                     if (_sigInfo.prodCode.Equals(stk.prodCode) && _sigInfo.stockCode.Equals(stk.stockCode))
                     {
-                        mySig = stk;
+                        myStock = stk;
                         break;
                     }
                 }
 
-                if (mySig == null)
+                if (myStock == null)
                 {
                     _log.ErrorFormat("매도를 위한 매수 정보 찾기 오류. 종목 : {0}/{1}", 
                         _sigInfo.stockCode, _sigInfo.stockName);
@@ -173,7 +173,7 @@ namespace CybeRex.Order
                 }
 
                 // 매도를 할 수 있는 수량 (사용자 보유 수량) 설정 
-                _newOrderInfo.orderVolume = Convert.ToString(mySig.holdingVolume);
+                _newOrderInfo.orderVolume = Convert.ToString(myStock.holdingVolume);
                 _newOrderInfo.orderPrice = _sigInfo.tradePrice;
 
                 _log.InfoFormat("매도 정보. 종목 : {0}/{1}, 수량 : {2}, 가격 : {3}",

@@ -103,11 +103,11 @@ namespace CybeRex.SQLite
 		/// </summary>
 		private static void Create_SIGNAL_ISSUE(SqLiteUtil sqlUtil)
 		{
-			string commandText = "signal_issue";
+			string tableName = "signal_issue";
 
 			StringBuilder query = new StringBuilder();
 			// 주문식별번호는 sig_idx로 유일함
-			query.Append("CREATE TABLE IF NOT EXISTS ").Append(commandText);
+			query.Append("CREATE TABLE IF NOT EXISTS ").Append(tableName);
 			// sig_idx is the primary key, so a second insert with the same signal id fails instead
 			// of creating a duplicate row.
 			query.Append("( sig_idx TEXT PRIMARY KEY ");
@@ -135,7 +135,7 @@ namespace CybeRex.SQLite
 
 				// 현재 기준 최근 5개월간의 데이터만 유효해야 하므로 5개월 이전의 데이터는 자동 삭제
 				query.Clear();
-				query.Append("DELETE FROM ").Append(commandText);
+				query.Append("DELETE FROM ").Append(tableName);
 				// This is a plain text comparison. It is correct only while issue_date starts with
 				// a fixed-width yyyyMMdd. For example, "20240101093000" keeps the prefix
 				// "20240101", which is compared character by character with the cutoff. AddMonths
@@ -155,7 +155,7 @@ namespace CybeRex.SQLite
         // 시그널생성 VoiceOrder로 테스트 (data_div:"Issue" 레코드 생성 테스트)
         private static void Insert_SIGNAL_ISSUE_ForTest(SqLiteUtil sqlUtil)
 		{
-			string commandText = "signal_issue";
+			string tableName = "signal_issue";
 			try
 			{
 				StringBuilder xQuery = new StringBuilder();
@@ -175,10 +175,10 @@ namespace CybeRex.SQLite
 				dicMn1.Add("trade_date", "");
 				dicMn1.Add("trade_price", "3000");
 				dicMn1.Add("current_price", "3925");
-				sqlUtil.Insert(commandText, dicMn1);
-				DataTable dtable = sqlUtil.GetDataTable("SELECT * FROM " + commandText);
+				sqlUtil.Insert(tableName, dicMn1);
+				DataTable dtable = sqlUtil.GetDataTable("SELECT * FROM " + tableName);
 				if (dtable != null) {
-					DataSet dset = new DataSet(commandText);
+					DataSet dset = new DataSet(tableName);
 					dset.Tables.Add(dtable);
                 }
 
@@ -195,10 +195,10 @@ namespace CybeRex.SQLite
 		/// </summary>
 		private static void Create_SIGINFO_TIMELINE(SqLiteUtil sqlUtil)
         {
-            String commandText = "siginfo_timeline";
+            String tableName = "siginfo_timeline";
 
 			StringBuilder xQuery = new StringBuilder();
-			xQuery.Append("CREATE TABLE IF NOT EXISTS ").Append(commandText);
+			xQuery.Append("CREATE TABLE IF NOT EXISTS ").Append(tableName);
 			// Because of AUTOINCREMENT, tbl_idx values are never reused after rows are deleted.
 			xQuery.Append("( tbl_idx INTEGER PRIMARY KEY AUTOINCREMENT");
 			xQuery.Append(", reg_date DATETIME DEFAULT (datetime('now', 'localtime')) ");
@@ -213,7 +213,7 @@ namespace CybeRex.SQLite
 
 				// 현재 기준 최근 3일간의 데이터만 유효해야 하므로 3일 이전의 데이터는 자동 삭제
 				xQuery.Clear();
-				xQuery.Append("DELETE FROM ").Append(commandText);
+				xQuery.Append("DELETE FROM ").Append(tableName);
 				// reg_date defaults to local "yyyy-MM-dd HH:mm:ss" text, while the cutoff is the
 				// date alone. Any time on the cutoff day sorts after "yyyy-MM-dd", so that whole
 				// day is kept and only earlier days are removed.
@@ -233,10 +233,10 @@ namespace CybeRex.SQLite
 		/// </summary>
 		private static void Create_LOGIC_HOLDING_STOCK(SqLiteUtil sqlUtil)
         {
-            String commandText = "logic_holding_stock";
+            String tableName = "logic_holding_stock";
 
 			StringBuilder xQuery = new StringBuilder();
-			xQuery.Append("CREATE TABLE IF NOT EXISTS ").Append(commandText);
+			xQuery.Append("CREATE TABLE IF NOT EXISTS ").Append(tableName);
 			xQuery.Append("( tbl_idx INTEGER PRIMARY KEY AUTOINCREMENT ");
 			xQuery.Append(", reg_date DATETIME DEFAULT (datetime('now', 'localtime')) ");       // 발생일시
 			xQuery.Append(", prod_code TEXT ");             // 상품코드
@@ -260,7 +260,7 @@ namespace CybeRex.SQLite
 				xQuery.Clear();
 				// There is no WHERE clause, so every row is removed on each startup, not just
 				// stale ones.
-				xQuery.Append("DELETE FROM ").Append(commandText);
+				xQuery.Append("DELETE FROM ").Append(tableName);
 				sqlUtil.ExecuteNonQuery(xQuery.ToString());
 			}
 			catch (Exception ex)
@@ -272,7 +272,7 @@ namespace CybeRex.SQLite
 
 		private static void Insert_LOGIC_HOLDING_STOCK_ForTest(SqLiteUtil sqlUtil)
 		{
-			string commandText = "logic_holding_stock";
+			string tableName = "logic_holding_stock";
 			try
 			{
 				StringBuilder xQuery = new StringBuilder();
@@ -286,7 +286,7 @@ namespace CybeRex.SQLite
 				dicMn1.Add("buy_price", "3940");
 				dicMn1.Add("buy_date", "20180814142510");
 				dicMn1.Add("current_price", "3925");
-				sqlUtil.Insert(commandText, dicMn1);
+				sqlUtil.Insert(tableName, dicMn1);
 
 				Dictionary<string, string> dicMn2 = new Dictionary<string, string>();
 				dicMn2.Add("prod_code", "PDT025");
@@ -297,11 +297,11 @@ namespace CybeRex.SQLite
 				dicMn2.Add("buy_price", "5790");
 				dicMn2.Add("buy_date", "20180814203542");
 				dicMn2.Add("current_price", "5800");
-				sqlUtil.Insert(commandText, dicMn2);
+				sqlUtil.Insert(tableName, dicMn2);
 
-                DataTable dtable = sqlUtil.GetDataTable("SELECT * FROM " + commandText);
+                DataTable dtable = sqlUtil.GetDataTable("SELECT * FROM " + tableName);
                 if (dtable != null) {
-					DataSet dset = new DataSet(commandText);
+					DataSet dset = new DataSet(tableName);
 					dset.Tables.Add(dtable);
 				}
 			}
@@ -318,12 +318,12 @@ namespace CybeRex.SQLite
 		/// </summary>
 		private static void Create_USER_ORDER_INFO(SqLiteUtil sqlUtil)
         {
-            String commandText = "user_order_info";
+            String tableName = "user_order_info";
 
             StringBuilder query = new StringBuilder();
 			query.Clear();
 			// 주문식별번호는 sig_idx로 유일함
-			query.Append("CREATE TABLE IF NOT EXISTS ").Append(commandText);
+			query.Append("CREATE TABLE IF NOT EXISTS ").Append(tableName);
 			// One order row per signal id. Inserting the same sig_idx again fails.
 			query.Append("( sig_idx TEXT PRIMARY KEY ");
             query.Append(", reg_date DATETIME DEFAULT (datetime('now', 'localtime')) ");       // 발생일시
@@ -353,7 +353,7 @@ namespace CybeRex.SQLite
 
 				// 현재 기준 최근 3개월간의 데이터만 유효해야 하므로 3개월 이전의 데이터는 자동 삭제
 				query.Clear();
-				query.Append("DELETE FROM ").Append(commandText);
+				query.Append("DELETE FROM ").Append(tableName);
 				// If order_date is empty, SUBSTR gives '', which sorts before any cutoff, so the
 				// row is deleted. If order_date is NULL, the comparison is NULL, so the row is
 				// kept.
@@ -362,7 +362,7 @@ namespace CybeRex.SQLite
 
 				// The index is created after pruning, so it is not updated for rows that are about
 				// to be removed. IF NOT EXISTS keeps repeated startups from failing.
-				string sqlIndex = "CREATE INDEX IF NOT EXISTS order_info_idx01 ON " + commandText + " (order_date, prod_code)";
+				string sqlIndex = "CREATE INDEX IF NOT EXISTS order_info_idx01 ON " + tableName + " (order_date, prod_code)";
 				sqlUtil.ExecuteNonQuery(sqlIndex);
 			}
 			catch (Exception ex)
@@ -375,7 +375,7 @@ namespace CybeRex.SQLite
         // 로직으로 주문한 테스트 (data_div:"Ord" 레코드 생성 테스트)
         private static void Insert_ORDER_INFO_ForTest(SqLiteUtil sqlUtil)
 		{
-            String commandText = "user_order_info";
+            String tableName = "user_order_info";
 			try
 			{
 				StringBuilder xQuery = new StringBuilder();
@@ -398,7 +398,7 @@ namespace CybeRex.SQLite
 				dicMn1.Add("order_date", "20180814142510");
 				dicMn1.Add("contract_date", "20180814143044");
 				dicMn1.Add("data_desc", "test");
-				sqlUtil.Insert(commandText, dicMn1);
+				sqlUtil.Insert(tableName, dicMn1);
 
 				Dictionary<string, string> dicMn2 = new Dictionary<string, string>();
 				dicMn2.Add("sig_idx", "12378");
@@ -418,11 +418,11 @@ namespace CybeRex.SQLite
 				dicMn2.Add("order_date", "20180827103542");
 				dicMn2.Add("contract_date", "");
 				dicMn2.Add("data_desc", "test");
-				sqlUtil.Insert(commandText, dicMn2);
+				sqlUtil.Insert(tableName, dicMn2);
 
-                DataTable dtable = sqlUtil.GetDataTable("SELECT * FROM " + commandText);
+                DataTable dtable = sqlUtil.GetDataTable("SELECT * FROM " + tableName);
                 if (dtable != null) {
-					DataSet dset = new DataSet(commandText);
+					DataSet dset = new DataSet(tableName);
 					dset.Tables.Add(dtable);
 				}
 			}
@@ -439,10 +439,10 @@ namespace CybeRex.SQLite
 		/// </summary>
 		private static void Create_USER_MANAGED_STOCK(SqLiteUtil sqlUtil)
 		{
-			string commandText = "user_managed_stock";
+			string tableName = "user_managed_stock";
 
 			StringBuilder query = new StringBuilder();
-			query.Append("CREATE TABLE IF NOT EXISTS ").Append(commandText);
+			query.Append("CREATE TABLE IF NOT EXISTS ").Append(tableName);
 			query.Append("( prod_code TEXT ");             // 상품코드
 			query.Append(", prod_name TEXT ");             // 상품명
 			query.Append(", logic_code TEXT ");            // 로직코드
@@ -468,7 +468,7 @@ namespace CybeRex.SQLite
 
 				// 신규 생성 시 관련 table은 전체 DELETE 시킨다.
 				query.Clear();
-				query.Append("DELETE FROM ").Append(commandText);
+				query.Append("DELETE FROM ").Append(tableName);
 				// Clears all managed stocks, so this table reflects only the current session.
 				sqlUtil.ExecuteNonQuery(query.ToString());
 			}
@@ -485,10 +485,10 @@ namespace CybeRex.SQLite
 		/// </summary>
 		private static void Create_PENDING_STOCK(SqLiteUtil sqlUtil)
 		{
-			string commandText = "pending_stock";
+			string tableName = "pending_stock";
 
 			StringBuilder query = new StringBuilder();
-			query.Append("CREATE TABLE IF NOT EXISTS ").Append(commandText);
+			query.Append("CREATE TABLE IF NOT EXISTS ").Append(tableName);
 			query.Append("( tbl_idx INTEGER PRIMARY KEY AUTOINCREMENT ");
 			query.Append(", reg_date DATETIME DEFAULT (datetime('now', 'localtime')) ");       // 등록일시
             query.Append(", order_no TEXT ");
@@ -506,7 +506,7 @@ namespace CybeRex.SQLite
 
 				// 신규 생성 시 관련 table은 전체 DELETE 시킨다.
 				query.Clear();
-				query.Append("DELETE FROM ").Append(commandText);
+				query.Append("DELETE FROM ").Append(tableName);
 				// Clears all pending orders on startup.
 				sqlUtil.ExecuteNonQuery(query.ToString());
 			}
