@@ -224,8 +224,7 @@ namespace CybeRex
             // dialogs appear.
             if (_usrOrderInfo.listUsingProdInfo == null) return;
 
-            string todayPlus5Str;
-            todayPlus5Str = DateTime.Now.AddDays(5).ToString("yyyyMMdd");
+            string todayPlus5Str = DateTime.Now.AddDays(5).ToString("yyyyMMdd");
 
             foreach (JSON_USR20_01 usingProdInfo in _usrOrderInfo.listUsingProdInfo)
             {
@@ -266,8 +265,7 @@ namespace CybeRex
                 _log.DebugFormat("Search program ({0}) in path : {1}", "xingAPI", _xingApiPath);
 
                 // 프로그램 버전 표시
-                string ver = Application.ProductVersion;
-                lblPgmVersion.Text = String.Format("[Ver. {0}]", ver);
+                lblPgmVersion.Text = String.Format("[Ver. {0}]", Application.ProductVersion);
 
                 // Created once and shared through this static field by every view and worker.
                 if (_usrOrderInfo == null)
@@ -676,11 +674,10 @@ namespace CybeRex
             }
             try
             {
-                String strRealTime = String.Empty;
                 // _secRealDateTime stays at default(DateTime) until set, and shows as 0001/01/01
                 // 00:00. In a custom format, "/" is replaced by the current culture's date
                 // separator.
-                strRealTime = _secRealDateTime.ToString("yyyy/MM/dd HH:mm");
+                String strRealTime = _secRealDateTime.ToString("yyyy/MM/dd HH:mm");
 
                 // Each label is routed through SetControlText because this callback can arrive
                 // from the price thread.
@@ -760,8 +757,7 @@ namespace CybeRex
         /// <param name="e"></param>
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            TalvafenMessage talvafenMsg = (TalvafenMessage)e.Argument;
-            ProcessTalvafenMessage(talvafenMsg);
+            ProcessTalvafenMessage((TalvafenMessage)e.Argument);
         }
 
         /// <summary>

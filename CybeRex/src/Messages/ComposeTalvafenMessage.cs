@@ -18,8 +18,7 @@ namespace CybeRex.Messages {
 			
             if (pObjData != null)
             {
-                string jsonStr = JsonConvert.SerializeObject(pObjData);
-                talvafenMsg.retData = jsonStr;
+                talvafenMsg.retData = JsonConvert.SerializeObject(pObjData);
             }
 
 			return talvafenMsg;

@@ -84,10 +84,9 @@ namespace CybeRex.Order
                 _newOrderInfo.orderDate = DateTime.Now.ToString ("yyyyMMddHHmmss");
                 
                 // Buy order availability check
-                string lerr = "";
                 // A non-empty string means the buy was refused, and its text becomes the stored
                 // error description.
-                lerr = CheckBuyOrderIsAvailable ();
+                string lerr = CheckBuyOrderIsAvailable ();
                 if (!String.IsNullOrEmpty (lerr))
                 {
                     // 매수 주문을 할 수 없는 상태의 경우 신규 주문 저장 후 화면 갱신하는 작업은 없으므로

@@ -158,8 +158,6 @@ namespace CybeRex.SQLite
 			string tableName = "signal_issue";
 			try
 			{
-				StringBuilder xQuery = new StringBuilder();
-
 				Dictionary<string, string> dicMn1 = new Dictionary<string, string>();
 				dicMn1.Add("sig_idx", "1234567");
 				dicMn1.Add("issue_date", DateTime.Now.ToString("yyyyMMddHHmmss"));
@@ -275,8 +273,6 @@ namespace CybeRex.SQLite
 			string tableName = "logic_holding_stock";
 			try
 			{
-				StringBuilder xQuery = new StringBuilder();
-
 				Dictionary<string, string> dicMn1 = new Dictionary<string, string>();
 				dicMn1.Add("prod_code", "PDT025");
 				dicMn1.Add("prod_name", "Test상품");
@@ -321,7 +317,6 @@ namespace CybeRex.SQLite
             String tableName = "user_order_info";
 
             StringBuilder query = new StringBuilder();
-			query.Clear();
 			// 주문식별번호는 sig_idx로 유일함
 			query.Append("CREATE TABLE IF NOT EXISTS ").Append(tableName);
 			// One order row per signal id. Inserting the same sig_idx again fails.
@@ -362,8 +357,7 @@ namespace CybeRex.SQLite
 
 				// The index is created after pruning, so it is not updated for rows that are about
 				// to be removed. IF NOT EXISTS keeps repeated startups from failing.
-				string sqlIndex = "CREATE INDEX IF NOT EXISTS order_info_idx01 ON " + tableName + " (order_date, prod_code)";
-				sqlUtil.ExecuteNonQuery(sqlIndex);
+				sqlUtil.ExecuteNonQuery("CREATE INDEX IF NOT EXISTS order_info_idx01 ON " + tableName + " (order_date, prod_code)");
 			}
 			catch (Exception ex)
 			{
@@ -378,8 +372,6 @@ namespace CybeRex.SQLite
             String tableName = "user_order_info";
 			try
 			{
-				StringBuilder xQuery = new StringBuilder();
-
 				Dictionary<string, string> dicMn1 = new Dictionary<string, string>();
 				dicMn1.Add("sig_idx", "12345");
                 dicMn1.Add("prod_code", "PDT025");

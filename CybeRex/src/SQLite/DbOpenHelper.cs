@@ -8,10 +8,7 @@ namespace CybeRex.SQLite
 
         public void ExecuteNonQuery(string query)
         {
-            SQLiteConnection sqlCon = new SQLiteConnection();
-
-            // Replaces the empty connection created above. Only the opened one is closed.
-            sqlCon = dbManager.DatabaseOpen();
+            SQLiteConnection sqlCon = dbManager.DatabaseOpen();
 
             try
             {

@@ -205,8 +205,7 @@ namespace CybeRex.SQLite
                     data.Add("is_error", isError);
                     // trade_date is overwritten with the local time of this update, so it records
                     // when the flags changed and not the value in pSigInfo.tradeDate.
-                    string tradeDate = DateTime.Now.ToString("yyyyMMddHHmmss");
-                    data.Add("trade_date", tradeDate);
+                    data.Add("trade_date", DateTime.Now.ToString("yyyyMMddHHmmss"));
                     data.Add("data_desc", pSigInfo.dataDesc);
 
                     conn.Update(tableName, data, sbWhere.ToString());
@@ -237,8 +236,6 @@ namespace CybeRex.SQLite
                 using (var conn = new SqLiteUtil(SQLiteConfig.DataFile))
                 {
                     conn.OpenConnection();      // suppart Multi-Thread
-
-                    StringBuilder sbWIth = new StringBuilder();
 
                     Dictionary<string, string> data = new Dictionary<string, string>();
                     data.Add("prod_code", pManagedStock.prodCode);
@@ -454,8 +451,6 @@ namespace CybeRex.SQLite
                 {
                     conn.OpenConnection();      // suppart Multi-Thread
 
-                    StringBuilder sbWIth = new StringBuilder();
-
                     Dictionary<string, string> data = new Dictionary<string, string>();
                     data.Add("sig_idx", pOrderInfo.sigIdx);
                     data.Add("prod_code", pOrderInfo.prodCode);
@@ -641,8 +636,7 @@ namespace CybeRex.SQLite
                         }
                         // contract_date is the local time of this update in yyyyMMddHHmmss, not a
                         // time reported by the broker.
-                        String contractDate = DateTime.Now.ToString("yyyyMMddHHmmss");
-                        data.Add("contract_date", contractDate);
+                        data.Add("contract_date", DateTime.Now.ToString("yyyyMMddHHmmss"));
                         sb.Clear();
                         sb.Append(" order_no = '").Append(EscapeSqlValue(pStatInfo.orderNo)).Append("'");
                         conn.Update(tableName, data, sb.ToString());
@@ -693,8 +687,7 @@ namespace CybeRex.SQLite
                         // C is a final state, so Update_USER_ORDER_INFO_OrderStatus ignores any
                         // later fills reported for this order_no.
                         data.Add("order_stat", "C");
-                        String contractDate = DateTime.Now.ToString("yyyyMMddHHmmss");
-                        data.Add("contract_date", contractDate);
+                        data.Add("contract_date", DateTime.Now.ToString("yyyyMMddHHmmss"));
                         data.Add("data_desc", pStatInfo.orderDesc);
 
                         sb.Clear();

@@ -51,9 +51,7 @@ namespace CybeRex.TR
                 }
 
                 ITraceWriter traceWriter = new MemoryTraceWriter();
-                List<JSON_ORD20_01> orderInfoList = null;
-
-                orderInfoList = JsonConvert.DeserializeObject<List<JSON_ORD20_01>>(_talvafenMsg.retData, new JsonSerializerSettings
+                List<JSON_ORD20_01> orderInfoList = JsonConvert.DeserializeObject<List<JSON_ORD20_01>>(_talvafenMsg.retData, new JsonSerializerSettings
                 {
                     TraceWriter = traceWriter
                 });
@@ -82,7 +80,6 @@ namespace CybeRex.TR
                     // 삭제와 입력을 한 트랜잭션으로 처리 (오류 시 COMMIT 전에 연결이 닫혀 기존 내역 유지).
                     mDbAccess.ExecuteNonQuery("BEGIN");
                     StringBuilder sbSQL = new StringBuilder();
-                    sbSQL.Clear();
 
                     sbSQL.Append("DELETE FROM ").Append(tableName);
                     mDbAccess.ExecuteNonQuery(sbSQL.ToString());

@@ -51,10 +51,8 @@ namespace CybeRex.TR
 
             ITraceWriter traceWriter = new MemoryTraceWriter();
             
-            List<JSON_USR20_01> listUsr = null;
-
             // retData of "null" gives a null list, which is returned as no products.
-            listUsr = JsonConvert.DeserializeObject<List<JSON_USR20_01>>(_talvafenMsg.retData, new JsonSerializerSettings { TraceWriter = traceWriter });
+            List<JSON_USR20_01> listUsr = JsonConvert.DeserializeObject<List<JSON_USR20_01>>(_talvafenMsg.retData, new JsonSerializerSettings { TraceWriter = traceWriter });
             _log.Debug(traceWriter);
 
             if (listUsr == null) return null;

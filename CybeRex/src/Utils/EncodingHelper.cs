@@ -25,8 +25,7 @@ namespace CybeRex.Utils
             if (oEncoding == null)
                 oEncoding = UTF8Encoding.UTF8;
 
-            byte[] b = System.Convert.FromBase64String(DecodingText);
-            return oEncoding.GetString(b);
+            return oEncoding.GetString(System.Convert.FromBase64String(DecodingText));
         }
     }
 }
