@@ -728,8 +728,8 @@ namespace CybeRex
                 // A body that fails to parse, or has no trCode, stops here with an error box.
                 if ((talvafenMsg == null) || (String.IsNullOrEmpty(talvafenMsg.trCode)))
                 {
-                    _log.ErrorFormat("##### {0}", "라씨 서버에서 데이터 수신중 오류가 발생했습니다.\n잠시 후에 다시 시도해 주세요.");
-                    MessageBoxEx.Show(this,"라씨 서버에서 데이터 수신중 오류가 발생했습니다.\n잠시 후에 다시 시도해 주세요.", "라씨 자동매매",
+                    _log.ErrorFormat("##### {0}", UserMsg.TalvafenMsg.INVALID_TALVAFEN_MSG);
+                    MessageBoxEx.Show(this, UserMsg.TalvafenMsg.INVALID_TALVAFEN_MSG, "라씨 자동매매",
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
@@ -1580,7 +1580,7 @@ namespace CybeRex
             // HHmmss is read as an integer. For example, 09:05:00 becomes 90500, 16:30:00 becomes
             // 163000 and is allowed, and 16:30:01 becomes 163001 and is refused. Only the end of
             // the session is checked here.
-            Int32 confTime = Convert.ToInt32("163000");
+            Int32 confTime = 163000;
             if (currTime > confTime)
             {
                 AutoClosingMessageBox.Show(this, "당일 정규 장이 마감되었습니다.","라씨 자동매매",5000);

@@ -67,7 +67,7 @@ namespace XA_SESSIONLib {
     }
     
     [ComImport()]
-    [TypeLibType(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     [Guid("8C0F4618-3BAB-4F19-A59B-A32E08EA711F")]
     public interface IXASession {
 
@@ -163,8 +163,8 @@ bool SetMode([In()] [MarshalAs(UnmanagedType.BStr)] string szMode, [MarshalAs(Un
     }
     
 #if !XINGAPI_STANDIN
-    [TypeLibType(((short)(2)))]
-    [ClassInterface(((short)(0)))]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [ClassInterface(ClassInterfaceType.None)]
     [Guid("7FEF321C-6BFD-413C-AA80-541A275434A1")]
     [ComSourceInterfaces("XA_SESSIONLib._IXASessionEvents\0\0")]
     [ComImport()]
@@ -263,9 +263,9 @@ public virtual extern bool SetMode([In()] [MarshalAs(UnmanagedType.BStr)] string
 #endif
     
     [ComImport()]
-    [TypeLibType(((short)(4096)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable)]
     [Guid("6D45238D-A5EB-4413-907A-9EA14D046FE5")]
-    [InterfaceType(((short)(2)))]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _IXASessionEvents {
         [DispId(1)]
 [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
@@ -296,7 +296,7 @@ void Disconnect();
     }
 
     [ComEventInterface(typeof(_IXASessionEvents), typeof(_IXASessionEvents_EventProvider))]
-    [TypeLibType(((short)(16)))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public interface _IXASessionEvents_Event {
         event _IXASessionEvents_LoginEventHandler Login;
@@ -344,7 +344,7 @@ void Disconnect();
             // Init runs only while m_ConnectionPoint is null, and it also replaces the sink list
             // with a new empty one.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref tempGuid, out tempConnectionPoint);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(tempConnectionPoint));
+            this.m_ConnectionPoint = tempConnectionPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         

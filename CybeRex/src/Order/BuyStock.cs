@@ -220,7 +220,7 @@ namespace CybeRex.Order
             if (myStock == null)
             {
                 // 주문 가능 수량 = 종목당 매수 가능 금액 / 신호 매수가 
-                int  totBuyableQty = (int)(Math.Floor (((double)lstockBuyableMoney / (double)Convert.ToInt32(_sigInfo.tradePrice))));
+                int  totBuyableQty = (int)(Math.Floor ((double)lstockBuyableMoney / Convert.ToInt32(_sigInfo.tradePrice)));
                                          
                 _newOrderInfo.orderVolume = Convert.ToString (totBuyableQty);
                 _newOrderInfo.orderPrice  = _sigInfo.tradePrice;
