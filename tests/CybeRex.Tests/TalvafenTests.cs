@@ -17,7 +17,7 @@ using Xunit;
 
 namespace CybeRex.Tests
 {
-    /// <summary>라씨 login (J2), consent and free trial (J3) and the login form's auto-login (J16).</summary>
+    /// <summary>라씨 login, consent and free trial, and the login form's auto-login.</summary>
     public class TalvafenTests
     {
         private static TalvafenMessage Reply(String trCode, object data)
