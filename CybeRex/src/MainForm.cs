@@ -994,8 +994,8 @@ namespace CybeRex
 
         private void worker_DoWork_SIG20_RR01(object sender, DoWorkEventArgs e)
         {
-            SIG20_RR01 obj = new SIG20_RR01((TalvafenMessage)e.Argument, _stompClient);
-            obj.doProcessRecv();
+            SIG20_RR01 tr_SIG20_RR01 = new SIG20_RR01((TalvafenMessage)e.Argument, _stompClient);
+            tr_SIG20_RR01.doProcessRecv();
         }
 
         private void worker_RunWorkerCompleted_SIG20_RR01(object sender, RunWorkerCompletedEventArgs e)
